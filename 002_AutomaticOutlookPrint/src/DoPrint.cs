@@ -1,0 +1,71 @@
+using System.Collections.Generic;
+
+using Outlook = Microsoft.Office.Interop.Outlook;
+using System.IO;
+
+using System.Windows.Forms;
+
+namespace AutomaticOutlookPrint
+{
+    class DoPrint
+    {
+        public void PrintEmail(Outlook.MailItem mailItem)
+        {
+            try
+            {
+                mailItem.PrintOut();
+
+                // The mail is set back to unread after printing.
+                mailItem.UnRead = true;
+            }
+            catch { }
+        }
+
+        /// <summary>
+        /// Saves the matching attachments into the config folder, prints them and then deletes
+        /// them.
+        /// </summary>
+        public void PrintAttachments(Outlook.MailItem mailItem)
+        {
+            try
+            {
+                ConfigDirectoryCheck cDirCheck = new ConfigDirectoryCheck();
+                cDirCheck.DirectoryCheck();
+
+                XMLWorker.Config config = new XMLWorker.Config();
+                XMLWorker xmlFileWorker = new XMLWorker();
+                config = xmlFileWorker.LoadConfigFile();
+
+                RulesChecker rChecker = new RulesChecker();
+
+                List<string> files = new List<string>();
+
+                for (int i = 1; i <= mailItem.Attachments.Count; i ++)
+                {
+                    // Only the file-name part of the display name is kept, and "." and ".." are
+                    // skipped, so the saved path cannot leave the config folder.
+                    string sName = Path.GetFileName(mailItem.Attachments.Item(i).DisplayName);
+                    if (string.IsNullOrEmpty(sName) || sName == "." || sName == "..")
+                        continue;
+
+                    string file = Path.Combine(cDirCheck.ConfigurationsPath, sName);
+
+                    // The extension includes its dot, so file-type entries must be written as
+                    // ".pdf" to match. Attachments with the same name overwrite one another.
+                    if (rChecker.RuleCheck(config.sPrintWithFileType, Path.GetExtension(file)))
+                    {
+                        files.Add(file);
+                        mailItem.Attachments.Item(i).SaveAsFile(file);
+                    }
+                }
+
+                Print pPrint = new Print();
+                pPrint.PrintFiles(files, config.iNumberOfPrintCopy, config.bCollate, 
+                    config.bResizeFitToPage, config.bCenterImage, true);
+
+                mailItem.UnRead = true;
+            }
+            catch { }
+        }
+    }
+}
