@@ -4,6 +4,7 @@ using System.Drawing;
 using System.Runtime.InteropServices;
 using Microsoft.Win32;
 using AddinExpress.MSO;
+using Outlook = Microsoft.Office.Interop.Outlook;
 using System.Windows.Forms;
 using System.Threading;
 using System.Reflection;

@@ -22,8 +22,8 @@ namespace AutomaticOutlookPrint
         }
 
         /// <summary>
-        /// Saves the matching attachments into the config folder, prints them and then deletes
-        /// them.
+        /// Saves the matching attachments into the temp folder of the settings (by default the
+        /// config folder), prints them and then deletes them.
         /// </summary>
         public void PrintAttachments(Outlook.MailItem mailItem)
         {
@@ -43,12 +43,12 @@ namespace AutomaticOutlookPrint
                 for (int i = 1; i <= mailItem.Attachments.Count; i ++)
                 {
                     // Only the file-name part of the display name is kept, and "." and ".." are
-                    // skipped, so the saved path cannot leave the config folder.
+                    // skipped, so the saved path cannot leave the temp folder.
                     string sName = Path.GetFileName(mailItem.Attachments.Item(i).DisplayName);
                     if (string.IsNullOrEmpty(sName) || sName == "." || sName == "..")
                         continue;
 
-                    string file = Path.Combine(cDirCheck.ConfigurationsPath, sName);
+                    string file = Path.Combine(config.sTempFolder, sName);
 
                     // The extension includes its dot, so file-type entries must be written as
                     // ".pdf" to match. Attachments with the same name overwrite one another.

@@ -1,0 +1,118 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using System.Windows.Forms;
+using Xunit;
+
+// Windows Forms and the process environment (USERPROFILE) are shared: one test at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Tests
+{
+    /// <summary>Finds, drives and closes the parts' windows as a user would.</summary>
+    public static class Ui
+    {
+        /// <summary>
+        /// Runs trigger (which may show a modal window) and, once a window with that title is
+        /// open, act on it; fails when none appears.
+        /// </summary>
+        public static void With(string title, Action<Form> act, Action trigger)
+        {
+            Exception failure = null;
+            bool seen = false;
+            var timer = new System.Windows.Forms.Timer { Interval = 50 };
+            timer.Tick += (s, e) =>
+            {
+                Form f = Open(title);
+                if (f == null) return;
+                timer.Stop();
+                seen = true;
+                try { act(f); }
+                catch (Exception ex) { failure = ex; if (f.Visible) f.Close(); }
+            };
+            timer.Start();
+            trigger();
+            for (int i = 0; i < 100 && !seen; i++) { Application.DoEvents(); Thread.Sleep(20); }
+            timer.Stop();
+            timer.Dispose();
+            if (failure != null) throw new Exception("in window " + title + ": " + failure.Message, failure);
+            Assert.True(seen, "no window " + title);
+        }
+
+        public static Form Open(string title)
+        {
+            return Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Text == title && f.Visible);
+        }
+
+        public static T Get<T>(Control parent, string name) where T : Control
+        {
+            return (T)parent.Controls.Find(name, true).Single();
+        }
+
+        public static void Click(Control parent, string name)
+        {
+            Get<Button>(parent, name).PerformClick();
+        }
+
+        /// <summary>Lets queued window messages and timers run for a while.</summary>
+        public static void Pump(int ms)
+        {
+            var sw = Stopwatch.StartNew();
+            while (sw.ElapsedMilliseconds < ms) { Application.DoEvents(); Thread.Sleep(10); }
+        }
+    }
+
+    /// <summary>A fresh USERPROFILE for one test, removed afterwards.</summary>
+    public sealed class Profile : IDisposable
+    {
+        public string Dir { get; } = Path.Combine(Path.GetTempPath(), "profile-" + Guid.NewGuid().ToString("N"));
+        public Profile()
+        {
+            Directory.CreateDirectory(Dir);
+            Environment.SetEnvironmentVariable("USERPROFILE", Dir);
+        }
+        public string PathOf(params string[] parts) { return Path.Combine(new[] { Dir }.Concat(parts).ToArray()); }
+        public void Dispose() { try { Directory.Delete(Dir, true); } catch { } }
+    }
+
+    /// <summary>Pages printed on the default printer (CUPS PDF): new PDFs in ~/PDF, read as text.</summary>
+    public sealed class Printed
+    {
+        private static readonly string Dir = Path.Combine(Environment.GetEnvironmentVariable("HOME"), "PDF");
+        private readonly HashSet<string> m_before;
+        public Printed() { m_before = new HashSet<string>(Files()); }
+
+        private static IEnumerable<string> Files()
+        {
+            return Directory.Exists(Dir) ? Directory.GetFiles(Dir, "*.pdf") : new string[0];
+        }
+
+        /// <summary>Waits until count new PDFs are complete (or the time is up) and returns their text.</summary>
+        public List<string> Wait(int count, int seconds = 30)
+        {
+            var sw = Stopwatch.StartNew();
+            List<string> fresh;
+            while (true)
+            {
+                fresh = Files().Where(f => !m_before.Contains(f)).OrderBy(File.GetLastWriteTimeUtc).ToList();
+                if (fresh.Count >= count || sw.Elapsed.TotalSeconds > seconds) break;
+                Ui.Pump(200);
+            }
+            Ui.Pump(1500); // cups-pdf writes a file in steps
+            fresh = Files().Where(f => !m_before.Contains(f)).OrderBy(File.GetLastWriteTimeUtc).ToList();
+            return fresh.Select(Text).ToList();
+        }
+
+        private static string Text(string pdf)
+        {
+            var p = Process.Start(new ProcessStartInfo("pdftotext", "\"" + pdf + "\" -")
+            { UseShellExecute = false, RedirectStandardOutput = true });
+            string text = p.StandardOutput.ReadToEnd();
+            p.WaitForExit();
+            return text;
+        }
+    }
+}
