@@ -52,6 +52,29 @@ namespace Tests
             return (T)parent.Controls.Find(name, true).Single();
         }
 
+        /// <summary>Answers a message box (or any modal window) as if that button was pressed.</summary>
+        public static void Answer(Form box, DialogResult result)
+        {
+            box.DialogResult = result;
+        }
+
+        /// <summary>Runs trigger and answers the message box with that caption, which must appear.</summary>
+        public static void Expect(string caption, DialogResult result, Action trigger, string text = null)
+        {
+            With(caption, box =>
+            {
+                if (text != null) Assert.Contains(text, string.Join(" ", box.Controls.Cast<Control>().Select(c => c.Text)) + Describe(box));
+                Answer(box, result);
+            }, trigger);
+        }
+
+        private static string Describe(Form box)
+        {
+            // Mono's message box draws its text itself and keeps it in a field.
+            var field = box.GetType().GetField("msgbox_text", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+            return field == null ? "" : field.GetValue(box) as string;
+        }
+
         public static void Click(Control parent, string name)
         {
             Get<Button>(parent, name).PerformClick();

@@ -17,6 +17,9 @@ namespace DateStampAddIn
         public frmDateStampTemplate()
         {
             InitializeComponent();
+            // Mono gives every TextBox a default ContextMenu, which would hide the tag menu above;
+            // on Windows it is null already.
+            txtTemplateText.ContextMenu = null;
         }
         #endregion
 
