@@ -346,8 +346,8 @@ namespace PrintAttachments
                                         sAttachments += " which contains:";
 
                                         for (int x = 0; x < filesInDir.Length; x++)
-                                            if (filesInDir[x] != zfile)
-                                                sAttachments += "\n\t- " + filesInDir[x].Substring(filesInDir[x].LastIndexOf(@"\")).Substring(1);
+                                            if (System.IO.Path.GetFileName(filesInDir[x]) != zipName)
+                                                sAttachments += "\n\t- " + System.IO.Path.GetFileName(filesInDir[x]);
 
                                         DeleteDir(dir);
                                     }
@@ -445,7 +445,7 @@ namespace PrintAttachments
 
         private static void ExtractZipInto(string zipFile, string targetDir)
         {
-            string root = Path.GetFullPath(targetDir).TrimEnd('\\') + "\\";
+            string root = Path.GetFullPath(targetDir).TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar;
             using (ZipFile zf = new ZipFile(zipFile))
             {
                 foreach (ZipEntry entry in zf)
