@@ -44,7 +44,7 @@ namespace Tests
 
         public static Form Open(string title)
         {
-            return Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Text == title && f.Visible);
+            return Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Text == title && f.Visible);
         }
 
         public static T Get<T>(Control parent, string name) where T : Control
@@ -63,12 +63,13 @@ namespace Tests
         {
             With(caption, box =>
             {
-                if (text != null) Assert.Contains(text, string.Join(" ", box.Controls.Cast<Control>().Select(c => c.Text)) + Describe(box));
+                if (text != null) Assert.Contains(text, MessageOf(box));
                 Answer(box, result);
             }, trigger);
         }
 
-        private static string Describe(Form box)
+        /// <summary>What a message box says.</summary>
+        public static string MessageOf(Form box)
         {
             // Mono's message box draws its text itself and keeps it in a field.
             var field = box.GetType().GetField("msgbox_text", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
