@@ -68,6 +68,29 @@ namespace Tests
             }, trigger);
         }
 
+        /// <summary>
+        /// Waits for a message box that another thread shows, checks what it says and answers
+        /// OK. This thread's windows are not pumped meanwhile: the parts' worker threads update
+        /// them directly, and Mono's drawing is not safe across threads.
+        /// </summary>
+        public static void AnswerFromThread(string caption, string text)
+        {
+            Form box = null;
+            for (int i = 0; i < 1200 && (box = Open(caption)) == null; i++) Thread.Sleep(50);
+            Assert.True(box != null, "no message box " + caption);
+            Assert.Contains(text, MessageOf(box));
+            box.BeginInvoke(new Action(() => box.DialogResult = DialogResult.OK));
+        }
+
+        public static IEnumerable<TreeNode> AllNodes(TreeNodeCollection nodes)
+        {
+            foreach (TreeNode n in nodes)
+            {
+                yield return n;
+                foreach (TreeNode c in AllNodes(n.Nodes)) yield return c;
+            }
+        }
+
         /// <summary>What a message box says.</summary>
         public static string MessageOf(Form box)
         {

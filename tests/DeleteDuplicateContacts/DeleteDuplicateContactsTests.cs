@@ -1,4 +1,3 @@
-using System;
 using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
@@ -37,16 +36,7 @@ namespace Tests.DeleteDuplicateContacts
         private static TreeNode Node(Form browser, string path)
         {
             var tree = Get<TreeView>(browser, "treeContacts");
-            return Flatten(tree.Nodes).Single(n => n.FullPath == path);
-        }
-
-        private static System.Collections.Generic.IEnumerable<TreeNode> Flatten(TreeNodeCollection nodes)
-        {
-            foreach (TreeNode n in nodes)
-            {
-                yield return n;
-                foreach (TreeNode c in Flatten(n.Nodes)) yield return c;
-            }
+            return AllNodes(tree.Nodes).Single(n => n.FullPath == path);
         }
 
         private static void Choose(Form f, string button, params string[] paths)
@@ -54,7 +44,7 @@ namespace Tests.DeleteDuplicateContacts
             With(Browser, b =>
             {
                 Assert.Equal(new[] { "Contacts", "Contacts\\Friends", "Contacts\\Work" },
-                    Flatten(Get<TreeView>(b, "treeContacts").Nodes).Select(n => n.FullPath));
+                    AllNodes(Get<TreeView>(b, "treeContacts").Nodes).Select(n => n.FullPath));
                 if (button == "btnChooseMultiFldrs")
                     foreach (string p in paths) Node(b, p).Checked = true;
                 else
@@ -75,18 +65,9 @@ namespace Tests.DeleteDuplicateContacts
             Finished(f, result);
         }
 
-        /// <summary>
-        /// Waits for the run's result box and answers it. The run updates the window from its own
-        /// thread, so this window's messages are not pumped meanwhile (Mono's drawing is not
-        /// safe across threads).
-        /// </summary>
         private static void Finished(Form f, string result)
         {
-            Form box = null;
-            for (int i = 0; i < 1200 && (box = Ui.Open(Result)) == null; i++) Thread.Sleep(50);
-            Assert.NotNull(box);
-            Assert.Contains(result, MessageOf(box));
-            box.BeginInvoke(new Action(() => box.DialogResult = DialogResult.OK));
+            AnswerFromThread(Result, result);
             frmDDC.thDelete.Join();
             Pump(100);
             Assert.Equal("Remove Now...", Get<Button>(f, "btnRemove").Text);
