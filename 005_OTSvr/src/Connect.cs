@@ -1187,10 +1187,10 @@ namespace OTSvr
         }
         private static void GetFiles(string fld, StringBuilder sb)
         {
-            string[] files = System.IO.Directory.GetFiles(fld + "\\");
+            string[] files = System.IO.Directory.GetFiles(fld + System.IO.Path.DirectorySeparatorChar);
             foreach (string fi in files)
             {
-                sb.Append(" \"" + fi + "\"");
+                sb.Append(" \"" + fi.Replace(System.IO.Path.DirectorySeparatorChar, '\\') + "\"");
             }
         }
         private static void GetDirs(string fld, StringBuilder sb)
@@ -1198,7 +1198,7 @@ namespace OTSvr
             string[] fils = System.IO.Directory.GetDirectories(fld);
             foreach (string fi in fils)
             {
-                sb.Append(" \"" + fi + "\\\"");
+                sb.Append(" \"" + fi.Replace(System.IO.Path.DirectorySeparatorChar, '\\') + "\\\"");
                 GetFiles(fi, sb);
                 GetDirs(fi, sb);
             }
@@ -1207,9 +1207,10 @@ namespace OTSvr
         {
             if (System.IO.Path.IsPathRooted(fld))
                 return false;
-            string cwd = System.IO.Path.GetFullPath(".").TrimEnd('\\') + "\\";
-            string root = System.IO.Path.GetFullPath(fld).TrimEnd('\\') + "\\";
-            string full = System.IO.Path.GetFullPath(path).TrimEnd('\\') + "\\";
+            char sep = System.IO.Path.DirectorySeparatorChar;
+            string cwd = System.IO.Path.GetFullPath(".").TrimEnd(sep) + sep;
+            string root = System.IO.Path.GetFullPath(fld).TrimEnd(sep) + sep;
+            string full = System.IO.Path.GetFullPath(path).TrimEnd(sep) + sep;
             return root.Length > cwd.Length
                 && root.StartsWith(cwd, StringComparison.OrdinalIgnoreCase)
                 && full.StartsWith(root, StringComparison.OrdinalIgnoreCase);
