@@ -163,7 +163,7 @@ namespace Microsoft.Office.Interop.Outlook
         /// <summary>A new item that joins this folder when it is saved.</summary>
         public object Add(object type)
         {
-            return new MailItem { Folder = null, PendingFolder = m_folder };
+            return new MailItem { PendingFolder = m_folder };
         }
 
         internal void Put(OutlookItem item)

@@ -152,7 +152,7 @@ namespace Tests.DeleteDuplicateContacts
                 Choose(f, "btnChooseFldr", "Contacts\\Work");
                 Get<RadioButton>(f, "rdMove").Checked = true;
                 Click(f, "btnRemove");
-                Assert.Null(frmDDC.thDelete == null ? null : (frmDDC.thDelete.IsAlive ? "running" : null));
+                Assert.False(frmDDC.thDelete != null && frmDDC.thDelete.IsAlive, "the run started");
                 Assert.Equal(2, Count(host, "Contacts\\Work"));
 
                 Get<TextBox>(f, "txtMoveTo").Text = "Contacts\\Work";
