@@ -34,7 +34,7 @@ namespace OTSvr
             public bool Downloading;
             public void Download(string fname, int offs, int len)
             {
-                string fn = fname;
+                string fn = LocalPath(fname);
                 int crc = 0;
                 int bts = 0;
                 int totLen = 0;
@@ -177,7 +177,7 @@ namespace OTSvr
             PoolEnt i = ce.Entry;
             Connect c = ce.Server;
             Socket s = i.Sock;
-            string endp = "";
+            string endp = s.RemoteEndPoint.ToString();
             try
             {
                 Connect.LocalVars v = new LocalVars();
@@ -201,7 +201,6 @@ namespace OTSvr
             }
             finally
             {
-                endp = i.Sock.RemoteEndPoint.ToString();
                 s.Close();
                 c.Cons.Remove(i);
                 try
@@ -679,7 +678,7 @@ namespace OTSvr
                                     {
                                         break;
                                     }
-                                    string ap = fld;
+                                    string ap = LocalPath(fld);
                                     if (System.IO.Directory.Exists(ap))
                                     {
                                         StringBuilder sb = new StringBuilder("ls");
@@ -708,7 +707,7 @@ namespace OTSvr
                                     {
                                         break;
                                     }
-                                    string ab = fn;
+                                    string ab = LocalPath(fn);
                                     if (!IsWithinFolder(affld, ab))
                                     {
                                         break;
@@ -746,7 +745,7 @@ namespace OTSvr
                                     {
                                         break;
                                     }
-                                    string ab = fn;
+                                    string ab = LocalPath(fn);
                                     if (!IsWithinFolder(affld, ab))
                                     {
                                         break;
@@ -837,9 +836,9 @@ namespace OTSvr
                                             newFiles.Add(p1, 0);
                                             if (p1[p1.Length - 1] == '\\')
                                             {
-                                                if (System.IO.Directory.Exists(p1) == false)
+                                                if (System.IO.Directory.Exists(LocalPath(p1)) == false)
                                                 {
-                                                    System.IO.Directory.CreateDirectory(p1);
+                                                    System.IO.Directory.CreateDirectory(LocalPath(p1));
                                                 }
                                             }
                                             else
@@ -862,7 +861,7 @@ namespace OTSvr
                                     string date = OSMProtocol.GetStrPar(arr, ref p);
                                     int sz = OSMProtocol.GetIntPar(arr, ref p);
                                     int crc = OSMProtocol.GetIntPar(arr, ref p);
-                                    string fn = fname;
+                                    string fn = LocalPath(fname);
                                     string[] ss = fname.Split('\\');
                                     if (ss.Length == 0)
                                     {
@@ -926,7 +925,7 @@ namespace OTSvr
                                     {
                                         System.Windows.Forms.MessageBox.Show(fullLen.ToString());
                                     }
-                                    string fn1 = fname;
+                                    string fn1 = LocalPath(fname);
                                     string[] ss = fname.Split('\\');
                                     if (ss.Length == 0)
                                     {
@@ -1162,14 +1161,14 @@ namespace OTSvr
         }
         public void WipeOldFiles(string dir, Hashtable ht)
         {
-            System.IO.DirectoryInfo di=new System.IO.DirectoryInfo(dir);
+            System.IO.DirectoryInfo di=new System.IO.DirectoryInfo(LocalPath(dir));
             System.IO.FileInfo[] fil = di.GetFiles();
             foreach(
             System.IO.FileInfo fi in fil)
             {
                 if (ht.ContainsKey(dir+"\\"+fi.Name) == false)
                 {
-                    System.IO.File.Delete(dir+"\\"+fi.Name);
+                    System.IO.File.Delete(LocalPath(dir+"\\"+fi.Name));
                 }
             }
             {
@@ -1180,7 +1179,7 @@ namespace OTSvr
                     WipeOldFiles(fld, ht);
                     if (ht.ContainsKey(fld + "\\") == false)
                     {
-                        System.IO.Directory.Delete(fld, true);
+                        System.IO.Directory.Delete(LocalPath(fld), true);
                     }
                 }
             }
@@ -1203,14 +1202,19 @@ namespace OTSvr
                 GetDirs(fi, sb);
             }
         }
+        // The protocol's paths use backslashes; the file system gets the local separator.
+        private static string LocalPath(string path)
+        {
+            return path.Replace('\\', System.IO.Path.DirectorySeparatorChar);
+        }
         private static bool IsWithinFolder(string fld, string path)
         {
             if (System.IO.Path.IsPathRooted(fld))
                 return false;
             char sep = System.IO.Path.DirectorySeparatorChar;
             string cwd = System.IO.Path.GetFullPath(".").TrimEnd(sep) + sep;
-            string root = System.IO.Path.GetFullPath(fld).TrimEnd(sep) + sep;
-            string full = System.IO.Path.GetFullPath(path).TrimEnd(sep) + sep;
+            string root = System.IO.Path.GetFullPath(LocalPath(fld)).TrimEnd(sep) + sep;
+            string full = System.IO.Path.GetFullPath(LocalPath(path)).TrimEnd(sep) + sep;
             return root.Length > cwd.Length
                 && root.StartsWith(cwd, StringComparison.OrdinalIgnoreCase)
                 && full.StartsWith(root, StringComparison.OrdinalIgnoreCase);
