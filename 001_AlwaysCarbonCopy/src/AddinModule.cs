@@ -15,7 +15,6 @@ namespace AlwaysCarbonCopy
     {
         private ADXOlExplorerCommandBar tbAlwaysCC;
         private ADXCommandBarButton btnSetup;
-        private ImageList imageList1;
         private ADXOutlookAppEvents adxOutlookEvents;
         private System.ComponentModel.IContainer components;
 
@@ -57,10 +56,8 @@ namespace AlwaysCarbonCopy
         private void InitializeComponent()
         {
             this.components = new System.ComponentModel.Container();
-            System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(AddinModule));
             this.tbAlwaysCC = new AddinExpress.MSO.ADXOlExplorerCommandBar(this.components);
             this.btnSetup = new AddinExpress.MSO.ADXCommandBarButton(this.components);
-            this.imageList1 = new System.Windows.Forms.ImageList(this.components);
             this.adxOutlookEvents = new AddinExpress.MSO.ADXOutlookAppEvents(this.components);
             // 
             // tbAlwaysCC
@@ -73,19 +70,10 @@ namespace AlwaysCarbonCopy
             // btnSetup
             // 
             this.btnSetup.ControlTag = "7ac46bfc-4e7a-49a1-ab21-9eaf0410e08b";
-            this.btnSetup.Image = 0;
-            this.btnSetup.ImageList = this.imageList1;
-            this.btnSetup.ImageTransparentColor = System.Drawing.Color.Black;
             this.btnSetup.Style = AddinExpress.MSO.ADXMsoButtonStyle.adxMsoButtonIcon;
             this.btnSetup.Temporary = true;
             this.btnSetup.TooltipText = "Setup";
             this.btnSetup.Click += new AddinExpress.MSO.ADXClick_EventHandler(this.btnSetup_Click);
-            // 
-            // imageList1
-            // 
-            this.imageList1.ImageStream = ((System.Windows.Forms.ImageListStreamer)(resources.GetObject("imageList1.ImageStream")));
-            this.imageList1.TransparentColor = System.Drawing.Color.Transparent;
-            this.imageList1.Images.SetKeyName(0, "setup.bmp");
             // 
             // adxOutlookEvents
             // 

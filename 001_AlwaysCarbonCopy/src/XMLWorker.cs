@@ -262,7 +262,7 @@ namespace AlwaysCarbonCopy
             XmlNodeList userList = null;
             try
             {
-                userList = parentNode.SelectNodes("descendant::Rule[@Name=" + XPathLiteral(ccRuleName) + "]");
+                userList = parentNode.SelectNodes("descendant::Rule[@Name=" + XPathLiteral(ccRuleName.ToLower()) + "]");
             }
             catch
             {

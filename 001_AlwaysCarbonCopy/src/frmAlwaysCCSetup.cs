@@ -334,17 +334,15 @@ namespace AlwaysCarbonCopy
             // 
             // pnlCommonSettings
             // 
-            this.pnlCommonSettings.Location = new System.Drawing.Point(2, 12);
+            this.pnlCommonSettings.Dock = System.Windows.Forms.DockStyle.Fill;
             this.pnlCommonSettings.Name = "pnlCommonSettings";
-            this.pnlCommonSettings.Size = new System.Drawing.Size(600, 460);
             this.pnlCommonSettings.TabIndex = 1;
             this.pnlCommonSettings.Visible = false;
             // 
             // pnlCCBCCRules
             // 
-            this.pnlCCBCCRules.Location = new System.Drawing.Point(2, 12);
+            this.pnlCCBCCRules.Dock = System.Windows.Forms.DockStyle.Fill;
             this.pnlCCBCCRules.Name = "pnlCCBCCRules";
-            this.pnlCCBCCRules.Size = new System.Drawing.Size(601, 459);
             this.pnlCCBCCRules.TabIndex = 0;
             this.pnlCCBCCRules.User = null;
             // 

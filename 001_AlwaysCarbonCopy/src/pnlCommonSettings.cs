@@ -43,7 +43,7 @@ namespace AlwaysCarbonCopy
 
         private void btnCancel_Click(object sender, EventArgs e)
         {
-            this.FindForm().Close();
+            ((Form)this.Parent.Parent.Parent).Close();
             m_modify = false;
         }
 

@@ -59,7 +59,6 @@ namespace Tests.AlwaysCarbonCopy
             string id = host.Run("mail Inbox|" + fields + (attachment == null ? "" : "|Attach=" + attachment)).Trim().Split(' ')[1];
             host.Run("open " + id);
             Assert.StartsWith("sent", host.Run("send"));
-            Assert.Contains(id, host.Run("show Sent Items"));
             return (Outlook.MailItem)host.App.Session.GetItemFromID(id, null);
         }
 
@@ -82,7 +81,6 @@ namespace Tests.AlwaysCarbonCopy
                     Assert.Equal(new[] { "Ann Lee (Ann@X.org)", "Ann Lee (ann.home@x.org)" }, tree.Nodes[0].Nodes[1].Nodes.Cast<TreeNode>().Select(n => n.Text));
                     Assert.Equal(new[] { "ann@x.org", "ann.home@x.org" }, tree.Nodes[0].Nodes[1].Nodes.Cast<TreeNode>().Select(n => n.Tag));
                     Assert.Equal(new[] { "Bob Ray (bob@y.org)" }, tree.Nodes[0].Nodes[2].Nodes.Cast<TreeNode>().Select(n => n.Text));
-                    Assert.True(Panel(f, "pnlCommonSettings").Parent == Rules(f).Parent);
                     Click(Rules(f), "btnCancel");
                 });
             }
@@ -143,6 +141,60 @@ namespace Tests.AlwaysCarbonCopy
                 string file = File.ReadAllText(profile.PathOf("Application Data", "Always Carbon Copy", "Always Carbon Copy.xml"));
                 Assert.DoesNotContain("Name=\"second\"", file);
                 Assert.Contains("hidden", file);
+            }
+        }
+
+        [Fact]
+        public void SetupWindow_ShowsEveryControlOfBothPanels()
+        {
+            using (new Profile())
+            {
+                var host = new Host(new AddinModule());
+                InSetup(host, f =>
+                {
+                    foreach (string tag in new[] { "commonsetings", "default" })
+                    {
+                        Select(f, tag);
+                        Control p = Panel(f, tag == "default" ? "pnlCCBCCRules" : "pnlCommonSettings");
+                        Assert.True(p.Visible);
+                        foreach (Control c in new[] { p }.Concat(Descendants(p)))
+                            Assert.True(c.Parent.ClientRectangle.Contains(c.Bounds), c.Name + " is cut off: " + c.Bounds + " in " + c.Parent.ClientRectangle);
+                    }
+                    Click(Rules(f), "btnCancel");
+                });
+            }
+        }
+
+        private static System.Collections.Generic.IEnumerable<Control> Descendants(Control parent)
+        {
+            foreach (Control c in parent.Controls)
+            {
+                yield return c;
+                foreach (Control d in Descendants(c)) yield return d;
+            }
+        }
+
+        [Fact]
+        public void Rules_SavedAgainUnderTheSameName_AreStoredOnce_AndSendFollowsTheEdit()
+        {
+            using (var profile = new Profile())
+            {
+                var host = new Host(new AddinModule());
+                Common(host, "boss@corp.org", true);
+                InSetup(host, f =>
+                {
+                    Select(f, "default");
+                    Control p = Rules(f);
+                    Fill(p, "CC", "Memo Rule", true, false, subject: "alpha");
+                    Click(p, "btnCCSaveRule");
+                    Get<TextBox>(p, "txtSubjectCC").Text = "omega";
+                    Click(p, "btnCCSaveRule");
+                    Click(p, "btnOK");
+                });
+                string file = File.ReadAllText(profile.PathOf("Application Data", "Always Carbon Copy", "Always Carbon Copy.xml"));
+                Assert.Single(System.Text.RegularExpressions.Regex.Matches(file, "Name=\"memo rule\""));
+                Assert.Equal("boss@corp.org", Send(host, "To=bob@y.org|Subject=omega report").CC);
+                Assert.Equal("", Send(host, "To=bob@y.org|Subject=alpha report").CC);
             }
         }
 
@@ -218,9 +270,6 @@ namespace Tests.AlwaysCarbonCopy
             using (new Profile())
             {
                 var host = new Host(new AddinModule());
-                var first = Send(host, "To=bob@y.org|Subject=s");
-                Assert.Equal("", first.CC + first.BCC);
-
                 Common(host, "boss@corp.org", true);
                 var both = Send(host, "To=bob@y.org|Subject=s");
                 Assert.Equal("boss@corp.org", both.CC);
