@@ -9,8 +9,8 @@ namespace AutomaticOutlookPrint
     class ConfigDirectoryCheck
     {
         #region Variables
-            private string m_sConfigurationsPath = Environment.GetEnvironmentVariable("USERPROFILE") +
-                "\\Application Data\\Automatic Outlook Print\\";
+            private string m_sConfigurationsPath = Path.Combine(Environment.GetEnvironmentVariable("USERPROFILE"),
+                "Application Data", "Automatic Outlook Print") + Path.DirectorySeparatorChar;
         #endregion Variables
 
         #region Properties

@@ -36,7 +36,7 @@ namespace Tests.AutomaticOutlookPrint
                 {
                     Assert.True(Get<RadioButton>(f, "rdbAll").Checked);
                     Assert.Equal("1", Get<TextBox>(f, "txtNumberOfCopyToPrintAttachment").Text);
-                    Assert.Equal(profile.Dir + "\\Application Data\\Automatic Outlook Print\\", Get<TextBox>(f, "txtTempFolder").Text);
+                    Assert.Equal(profile.PathOf("Application Data", "Automatic Outlook Print") + Path.DirectorySeparatorChar, Get<TextBox>(f, "txtTempFolder").Text);
                     Get<RadioButton>(f, "rdbOnly").Checked = true;
                     Check(f, "chkSubject", true); Type(f, "txtSubject", "Report;Invoice");
                     Check(f, "chkToAddress", true); Type(f, "txtToAddress", "me@example.org");
@@ -93,11 +93,10 @@ namespace Tests.AutomaticOutlookPrint
 
         /// <summary>
         /// Settings for printing mails whose subject is Report or Invoice, with their images, saved
-        /// in a temp folder of their own (Mono's Image.FromFile takes no backslash paths).
+        /// in the default temp folder (the settings folder).
         /// </summary>
         private static void PrintInvoices(Host host, Profile profile, bool on)
         {
-            Directory.CreateDirectory(profile.PathOf("temp"));
             Setup(host, f =>
             {
                 Get<RadioButton>(f, "rdbOnly").Checked = true;
@@ -106,7 +105,6 @@ namespace Tests.AutomaticOutlookPrint
                 Check(f, "chkPrintAttachments", true); Type(f, "txtPrintAttachments", ".png;.bmp");
                 Type(f, "txtNumberOfCopyToPrintAttachment", "2");
                 Check(f, "chkResizeImage", true);
-                Type(f, "txtTempFolder", profile.PathOf("temp"));
                 Check(f, "chkPrintAutomatically", on);
             });
         }
@@ -134,7 +132,7 @@ namespace Tests.AutomaticOutlookPrint
                 var pages = printed.Wait(3);
                 Assert.Equal(3, pages.Count);
                 Assert.Single(pages, t => t.Contains("Subject: INVOICE") && t.Contains("Please pay") && t.Contains("by Friday"));
-                Assert.Empty(Directory.GetFiles(profile.PathOf("temp")));
+                Assert.Equal(new[] { ConfigFile(profile) }, Directory.GetFiles(Path.GetDirectoryName(ConfigFile(profile))));
                 Assert.True(((Outlook.MailItem)host.App.Session.GetItemFromID(id, null)).UnRead);
             }
         }

@@ -1,4 +1,5 @@
 using System;
+using System.Diagnostics;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
@@ -165,26 +166,42 @@ namespace Tests.PrintAttachments
             }
         }
 
+        /// <summary>Runs xdotool (the user's mouse under Xvfb) and returns what it prints.</summary>
+        private static string XDo(string args)
+        {
+            var p = Process.Start(new ProcessStartInfo("xdotool", args) { UseShellExecute = false, RedirectStandardOutput = true });
+            if (!p.WaitForExit(30000)) p.Kill();
+            return p.StandardOutput.ReadToEnd();
+        }
+
         [Fact]
-        public void Shortcuts_RunTheirAction_AndAreSavedAtShutdownForTheNextStart()
+        public void Shortcut_SetInASessionThatPrinted_IsSavedAtQuitForTheNextStart()
         {
             using (var profile = new Profile())
             {
-                var host = new Host(new AddinModule());
-                With(Settings, f =>
+                string bin = AppDomain.CurrentDomain.BaseDirectory;
+                var host = Process.Start(new ProcessStartInfo("mono", "\"" + Path.Combine(bin, "OutlookHost.exe") + "\" \"" + Path.Combine(bin, "PrintAttachments.dll") + "\"")
+                { UseShellExecute = false, RedirectStandardInput = true, RedirectStandardOutput = true, WorkingDirectory = profile.Dir });
+                host.StandardInput.WriteLine("mail Inbox|Subject=Photos|Body=See attached");
+                string id = host.StandardOutput.ReadLine().Split(' ')[1];
+                host.StandardInput.WriteLine("click Settings");
+                // Ctrl + A for the first action (Print e-mails only), Apply, OK, with the mouse.
+                var at = XDo("search --sync --name \"^" + Settings + "$\" getwindowgeometry --shell").Split('\n')
+                    .Where(l => l.Contains('=')).ToDictionary(l => l.Split('=')[0], l => int.Parse(l.Split('=')[1]));
+                foreach (var xy in new[] { new[] { 71, 237 }, new[] { 36, 272 }, new[] { 188, 237 }, new[] { 160, 272 }, new[] { 293, 237 }, new[] { 125, 295 } })
                 {
-                    Shortcut(f, "Printing settings", "Ctrl + Shift", "S");
-                    Click(f, "btnOK");
-                }, () => host.Run("click Settings"));
-                With(Settings, f => Click(f, "btnCancel"), () => host.Run("key Ctrl + Shift+S"));
+                    XDo("mousemove " + (at["X"] + xy[0]) + " " + (at["Y"] + xy[1]) + " click 1");
+                    System.Threading.Thread.Sleep(500);
+                }
+                var printed = new Printed();
+                host.StandardInput.WriteLine("select " + id);
+                host.StandardInput.WriteLine("key Ctrl+A");
+                Assert.Contains("See attached", Assert.Single(printed.Wait(1, 15)));
+                host.StandardInput.WriteLine("quit");
+                Assert.True(host.WaitForExit(15000));
 
-                AddinModule.PrintThread = null; // no print ran in this session
-                host.Run("quit");
-                Assert.True(File.Exists(profile.PathOf("Application Data", "Print attachments", "config.xml")));
-
-                var next = Selected(profile, out _);
-                Assert.Equal("Ctrl + Shift+S", ((AddinModule)next.Module).btnSettings.ShortcutText);
-                With(Settings, f => Click(f, "btnCancel"), () => next.Run("key Ctrl + Shift+S"));
+                var next = new Host(new AddinModule());
+                Assert.Equal("Ctrl+A", ((AddinModule)next.Module).btnMails.ShortcutText);
             }
         }
     }

@@ -610,6 +610,8 @@ namespace PrintAttachments
             try{
                 if (PrintThread != null && PrintThread.IsAlive == false)
                 {
+                    // The process ends here, before AddinBeginShutdown: save the settings first.
+                    AddinModule_AddinBeginShutdown(sender, EventArgs.Empty);
                     Process currentProcess = Process.GetCurrentProcess();                    
                     currentProcess.Kill();
                 }
