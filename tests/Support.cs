@@ -17,9 +17,9 @@ namespace Tests
     {
         /// <summary>
         /// Runs trigger (which may show a modal window) and, once a window with that title is
-        /// open, act on it; fails when none appears.
+        /// open, act on it; fails when none appears within that many seconds.
         /// </summary>
-        public static void With(string title, Action<Form> act, Action trigger)
+        public static void With(string title, Action<Form> act, Action trigger, int seconds = 2)
         {
             Exception failure = null;
             bool seen = false;
@@ -35,7 +35,7 @@ namespace Tests
             };
             timer.Start();
             trigger();
-            for (int i = 0; i < 100 && !seen; i++) { Application.DoEvents(); Thread.Sleep(20); }
+            for (int i = 0; i < seconds * 50 && !seen; i++) { Application.DoEvents(); Thread.Sleep(20); }
             timer.Stop();
             timer.Dispose();
             if (failure != null) throw new Exception("in window " + title + ": " + failure.Message, failure);
@@ -59,27 +59,13 @@ namespace Tests
         }
 
         /// <summary>Runs trigger and answers the message box with that caption, which must appear.</summary>
-        public static void Expect(string caption, DialogResult result, Action trigger, string text = null)
+        public static void Expect(string caption, DialogResult result, Action trigger, string text = null, int seconds = 2)
         {
             With(caption, box =>
             {
                 if (text != null) Assert.Contains(text, MessageOf(box));
                 Answer(box, result);
-            }, trigger);
-        }
-
-        /// <summary>
-        /// Waits for a message box that another thread shows, checks what it says and answers
-        /// OK. This thread's windows are not pumped meanwhile: the parts' worker threads update
-        /// them directly, and Mono's drawing is not safe across threads.
-        /// </summary>
-        public static void AnswerFromThread(string caption, string text)
-        {
-            Form box = null;
-            for (int i = 0; i < 1200 && (box = Open(caption)) == null; i++) Thread.Sleep(50);
-            Assert.True(box != null, "no message box " + caption);
-            Assert.Contains(text, MessageOf(box));
-            box.BeginInvoke(new Action(() => box.DialogResult = DialogResult.OK));
+            }, trigger, seconds);
         }
 
         public static IEnumerable<TreeNode> AllNodes(TreeNodeCollection nodes)

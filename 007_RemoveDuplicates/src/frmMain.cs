@@ -124,7 +124,10 @@ namespace RemoveDuplicates
                 case "Sent":
                     DateTime dt = olMI.CreationTime;
                     return dt.ToString();
-                case "Attachments": return olMI.Attachments.ToString();
+                case "Attachments":
+                    string names = olMI.Attachments.Count.ToString();
+                    for (int i = 1; i <= olMI.Attachments.Count; i++) names += ";" + olMI.Attachments[i].FileName;
+                    return names;
             }
             return "";
         }
@@ -272,7 +275,7 @@ namespace RemoveDuplicates
 
             //2. Do the loop
             double stepCount = m_lstAllMails.Count > 0 ? 100.0 / m_lstAllMails.Count : 0; //Percentage step for the progress bar
-            progressBar.Value = 0;
+            Invoke(new MethodInvoker(() => progressBar.Value = 0));
 
             for (int i = 0; i < m_lstAllMails.Count - 1; i++)
             {
@@ -316,8 +319,14 @@ namespace RemoveDuplicates
                             //Update statuses
                             m_removedItemsCount++;
                             tmpRemovedCount += stepCount;
-                            progressBar.Value = (int)Math.Round(tmpRemovedCount, 0, MidpointRounding.ToEven);
-                            this.Text = "Removing Duplicates: " + progressBar.Value.ToString() + '%';
+                            int value = (int)Math.Round(tmpRemovedCount, 0, MidpointRounding.ToEven);
+                            // The window is changed on its own thread; an update that arrives after Stop is dropped.
+                            Invoke(new MethodInvoker(delegate
+                            {
+                                if (btnRemove.Text != "Stop") return;
+                                progressBar.Value = value;
+                                this.Text = "Removing Duplicates: " + progressBar.Value.ToString() + '%';
+                            }));
                         }
                         catch { }
                     }
@@ -325,9 +334,6 @@ namespace RemoveDuplicates
             }
 
             //6. Send message box
-            progressBar.Value = progressBar.Maximum;
-            this.Text = "Removing Duplicates: Done";
-
             string s = "";
             switch (m_removedItemsCount)
             {
@@ -336,10 +342,15 @@ namespace RemoveDuplicates
                 default: s = m_removedItemsCount.ToString() + " duplicates removed."; break;
             }
 
-            MessageBox.Show(s, "Remove Duplicates Result", MessageBoxButtons.OK, MessageBoxIcon.Information);
-            progressBar.Value = progressBar.Minimum;
-            btnRemove.Text = "Remove Now...";
-            this.Text = "Remove Duplicates";
+            Invoke(new MethodInvoker(delegate
+            {
+                progressBar.Value = progressBar.Maximum;
+                this.Text = "Removing Duplicates: Done";
+                MessageBox.Show(s, "Remove Duplicates Result", MessageBoxButtons.OK, MessageBoxIcon.Information);
+                progressBar.Value = progressBar.Minimum;
+                btnRemove.Text = "Remove Now...";
+                this.Text = "Remove Duplicates";
+            }));
         }
         
         ///**EVENTS**///

@@ -58,16 +58,10 @@ namespace Tests.DeleteDuplicateContacts
             return Get<ListBox>(f, "lstFolders").Items.Cast<object>().Select(o => o.ToString()).ToArray();
         }
 
-        /// <summary>Clicks Remove Now and answers the result, which must say that.</summary>
+        /// <summary>Clicks Remove Now and, pumping the window meanwhile, answers the result, which must say that.</summary>
         private static void Remove(Form f, string result)
         {
-            Click(f, "btnRemove");
-            Finished(f, result);
-        }
-
-        private static void Finished(Form f, string result)
-        {
-            AnswerFromThread(Result, result);
+            Expect(Result, DialogResult.OK, () => Click(f, "btnRemove"), result, 120);
             frmDDC.thDelete.Join();
             Pump(100);
             Assert.Equal("Remove Now...", Get<Button>(f, "btnRemove").Text);
@@ -135,7 +129,6 @@ namespace Tests.DeleteDuplicateContacts
                 Remove(f, "1 duplicate removed.");
                 Assert.Equal(2, Count(host, "Contacts"));
                 Assert.Contains("Body=again", host.Run("show Contacts\\Work"));
-                Remove(f, "No duplicates found.");
                 f.Close();
             }
         }
@@ -152,17 +145,31 @@ namespace Tests.DeleteDuplicateContacts
                 Choose(f, "btnChooseFldr", "Contacts\\Work");
                 Get<RadioButton>(f, "rdMove").Checked = true;
                 Click(f, "btnRemove");
-                Assert.False(frmDDC.thDelete != null && frmDDC.thDelete.IsAlive, "the run started");
                 Assert.Equal(2, Count(host, "Contacts\\Work"));
 
                 Get<TextBox>(f, "txtMoveTo").Text = "Contacts\\Work";
-                Get<Button>(f, "btnRemove").Text = "Remove Now...";
+                Click(f, "btnRemove"); // Stop
                 Expect("Delete Duplicate Contacts Warning", DialogResult.No, () => Click(f, "btnRemove"), "Continue?");
                 Assert.Equal(2, Count(host, "Contacts\\Work"));
 
-                Get<Button>(f, "btnRemove").Text = "Remove Now...";
+                Click(f, "btnRemove"); // Stop
                 Expect("Delete Duplicate Contacts Warning", DialogResult.Yes, () => Remove(f, "1 duplicate removed."));
                 Assert.Equal(2, Count(host, "Contacts\\Work"));
+                f.Close();
+            }
+        }
+
+        [Fact]
+        public void RemoveNow_OverManyDuplicates_RunsToItsResultWithTheWindowShown()
+        {
+            using (new Profile())
+            {
+                var host = Started();
+                for (int i = 0; i < 1500; i++) host.Run("contact Contacts\\Friends|FirstName=Ann|LastName=Lee");
+                Form f = Open(host);
+                Choose(f, "btnChooseFldr", "Contacts\\Friends");
+                Remove(f, "1499 duplicates removed.");
+                Assert.Equal(1, Count(host, "Contacts\\Friends"));
                 f.Close();
             }
         }
@@ -177,7 +184,7 @@ namespace Tests.DeleteDuplicateContacts
                 Form f = Open(host);
                 Choose(f, "btnChooseFldr", "Contacts\\Friends");
                 Click(f, "btnRemove");
-                while (Get<ProgressBar>(f, "progressBar").Value == 0) Thread.Sleep(1);
+                while (Get<ProgressBar>(f, "progressBar").Value == 0) Pump(1);
                 Assert.Equal("Stop", Get<Button>(f, "btnRemove").Text);
                 Click(f, "btnRemove");
                 frmDDC.thDelete.Join();

@@ -49,10 +49,10 @@ namespace Tests.RemoveDuplicates
             }, () => Click(f, button));
         }
 
+        /// <summary>Clicks Remove Now and, pumping the window meanwhile, answers the result, which must say that.</summary>
         private static void Remove(Form f, string result)
         {
-            Click(f, "btnRemove");
-            AnswerFromThread(Result, result);
+            Expect(Result, DialogResult.OK, () => Click(f, "btnRemove"), result, 120);
             frmMain.thDelete.Join();
             Pump(100);
             Assert.Equal("Remove Now...", Get<Button>(f, "btnRemove").Text);
@@ -140,8 +140,44 @@ namespace Tests.RemoveDuplicates
                 Pump(300);
                 Assert.Null(Ui.Open(Result));
 
-                Get<Button>(f, "btnRemove").Text = "Remove Now...";
+                Click(f, "btnRemove"); // Stop
                 Expect("Remove Duplicates Warning", DialogResult.Yes, () => Remove(f, "1 duplicate removed."));
+                Assert.Equal(2, Count(host, "Archive"));
+                f.Close();
+            }
+        }
+
+        [Fact]
+        public void RemoveNow_OverManyDuplicates_RunsToItsResultWithTheWindowShown()
+        {
+            using (new Profile())
+            {
+                var host = Started();
+                for (int i = 0; i < 1500; i++) host.Run("mail Archive|Subject=Hi|Body=same");
+                Form f = Open(host);
+                Choose(f, "btnChooseFldr", "Personal Folders\\Archive");
+                Remove(f, "1499 duplicates removed.");
+                Assert.Equal(1, Count(host, "Archive"));
+                f.Close();
+            }
+        }
+
+        [Fact]
+        public void RemoveNow_ComparingAttachments_KeepsAMailWhoseAttachmentsDiffer()
+        {
+            using (var profile = new Profile())
+            {
+                string file = profile.PathOf("a.txt");
+                System.IO.File.WriteAllText(file, "a");
+                var host = Started();
+                host.Run("mail Archive|Subject=Hi|Body=same");
+                host.Run("mail Archive|Subject=Hi|Body=same|Attach=" + file);
+                Form f = Open(host);
+                Choose(f, "btnChooseFldr", "Personal Folders\\Archive");
+                Get<CheckBox>(f, "chkAttachments").Checked = true;
+                Remove(f, "No duplicates found.");
+                host.Run("mail Archive|Subject=Hi|Body=same|Attach=" + file);
+                Remove(f, "1 duplicate removed.");
                 Assert.Equal(2, Count(host, "Archive"));
                 f.Close();
             }
@@ -157,7 +193,7 @@ namespace Tests.RemoveDuplicates
                 Form f = Open(host);
                 Choose(f, "btnChooseFldr", "Personal Folders\\Archive");
                 Click(f, "btnRemove");
-                while (Get<ProgressBar>(f, "progressBar").Value == 0) Thread.Sleep(1);
+                while (Get<ProgressBar>(f, "progressBar").Value == 0) Pump(1);
                 Assert.Equal("Stop", Get<Button>(f, "btnRemove").Text);
                 Click(f, "btnRemove");
                 frmMain.thDelete.Join();

@@ -35,8 +35,8 @@ namespace Delete_Duplicate_Contacts
         {
             InitializeComponent();
             SetCheckboxesStates();
-            // DeleteDuplicates runs on thDelete and writes progressBar, btnRemove and Text
-            // directly. This setting lets those calls run without throwing.
+            // DeleteDuplicates runs on thDelete and reads the form's controls directly (its writes
+            // go through Invoke). This setting lets those calls run without throwing.
             System.Windows.Forms.Control.CheckForIllegalCrossThreadCalls = false;
             HostApp = app;
             m_fldrContacts = HostApp.Session.GetDefaultFolder(Outlook.OlDefaultFolders.olFolderContacts);
@@ -417,7 +417,7 @@ namespace Delete_Duplicate_Contacts
             // ToEven rounds to 38. With no contacts the step is 0, so there is no division by
             // zero.
             Double step = (m_lstAllContacts.Count > 0) ? 100.0 / m_lstAllContacts.Count : 0;
-            progressBar.Value = 0;
+            Invoke(new MethodInvoker(() => progressBar.Value = 0));
             // Find duplicates
             for (int listIndex = 0; listIndex < m_lstAllContacts.Count - 1; listIndex++)
             {
@@ -468,15 +468,19 @@ namespace Delete_Duplicate_Contacts
                             i--;
                             m_removedItemsCount++;
                             dTemp += step;
-                            progressBar.Value = (Int32)Math.Round(dTemp, 0, MidpointRounding.ToEven);
-                            this.Text = "Removing Duplicate Contacts: " + progressBar.Value.ToString() + '%';
+                            Int32 value = (Int32)Math.Round(dTemp, 0, MidpointRounding.ToEven);
+                            // The window is changed on its own thread; an update that arrives after Stop is dropped.
+                            Invoke(new MethodInvoker(delegate
+                            {
+                                if (btnRemove.Text != "Stop") return;
+                                progressBar.Value = value;
+                                this.Text = "Removing Duplicate Contacts: " + progressBar.Value.ToString() + '%';
+                            }));
                         }
                         catch { }
                     }
                 }
             }
-            progressBar.Value = progressBar.Maximum;
-            this.Text = "Removing Duplicate Contacts: Done";
             // All done, inform user
             string strMsg = "";
             // The message chooses singular or plural wording from the count.
@@ -486,10 +490,15 @@ namespace Delete_Duplicate_Contacts
                 case 1: strMsg = "1 duplicate removed."; break;
                 default: strMsg = m_removedItemsCount.ToString() + " duplicates removed."; break;
             }
-            MessageBox.Show(strMsg, "Delete Duplicate Contacts Result", MessageBoxButtons.OK, MessageBoxIcon.Information);
-            progressBar.Value = progressBar.Minimum;
-            btnRemove.Text = "Remove Now...";
-            this.Text = "Delete Duplicate Contacts";
+            Invoke(new MethodInvoker(delegate
+            {
+                progressBar.Value = progressBar.Maximum;
+                this.Text = "Removing Duplicate Contacts: Done";
+                MessageBox.Show(strMsg, "Delete Duplicate Contacts Result", MessageBoxButtons.OK, MessageBoxIcon.Information);
+                progressBar.Value = progressBar.Minimum;
+                btnRemove.Text = "Remove Now...";
+                this.Text = "Delete Duplicate Contacts";
+            }));
         }
         #endregion DeleteDuplicates
     }
