@@ -60,7 +60,7 @@ namespace OTSvr
         public bool UploadLocked=false;
         public Connect(int port, out bool good)
         {
-            Cons = new ArrayList();
+            Cons = ArrayList.Synchronized(new ArrayList());
             good = CreateServer(port);
             if (good)
             {
@@ -105,19 +105,19 @@ namespace OTSvr
         private static void AcceptionThread(object obj)
         {
             Connect c = (Connect)obj;
-            SvrForm.log.Items.Add(DateTime.Now.ToString() + ": Server started");
+            SvrForm.Log(DateTime.Now.ToString() + ": Server started");
             try
             {
                 while (true)
                 {
                     Socket s = c.listener.Accept();
-                    SvrForm.log.Items.Add(DateTime.Now.ToString() + ": User connected: " + s.RemoteEndPoint.ToString());
+                    SvrForm.Log(DateTime.Now.ToString() + ": User connected: " + s.RemoteEndPoint.ToString());
                     
                     PoolEnt i = new PoolEnt();
                     
                     c.Cons.Add(i);
-                    c.usrs++;
-                    SvrForm.UCount.Text = c.usrs.ToString();
+                    Interlocked.Increment(ref c.usrs);
+                    SvrForm.ShowCount(c);
                     Thread t = new Thread(new ParameterizedThreadStart(ConnectionThread));
                     i.WorkerThread = t;
                     i.Sock = s;
@@ -146,7 +146,7 @@ namespace OTSvr
                 try
                 {
                 
-                    SvrForm.log.Items.Add(DateTime.Now.ToString() + ": Server stopped");
+                    SvrForm.Log(DateTime.Now.ToString() + ": Server stopped");
                 }
                 catch 
                 { 
@@ -205,9 +205,9 @@ namespace OTSvr
                 c.Cons.Remove(i);
                 try
                 {
-                    SvrForm.log.Items.Add(DateTime.Now.ToString() + ": User disconnected: " + endp);
-                    c.usrs--;
-                    SvrForm.UCount.Text = c.usrs.ToString();
+                    SvrForm.Log(DateTime.Now.ToString() + ": User disconnected: " + endp);
+                    Interlocked.Decrement(ref c.usrs);
+                    SvrForm.ShowCount(c);
                 }
                 catch
                 {
@@ -907,7 +907,7 @@ namespace OTSvr
                                         if (v.Downloading == false)
                                         {
                                             v.Downloading = true;
-                                            SvrForm.log.Items.Add(DateTime.Now + ": Upload started");
+                                            SvrForm.Log(DateTime.Now + ": Upload started");
                                             v.Download(fname, 0, 32768);
                                         }
                                     }
@@ -976,7 +976,7 @@ namespace OTSvr
                                         }
                                         else
                                         {
-                                            SvrForm.log.Items.Add(DateTime.Now + ": Upload complete");
+                                            SvrForm.Log(DateTime.Now + ": Upload complete");
                                             this.Broadcast(Encoding.Default.GetBytes("update \"" + fld + "\"\r\n"));
                                         }
                                     }
@@ -1052,7 +1052,7 @@ namespace OTSvr
                     }
                     catch (System.Exception e)
                     {
-                        SvrForm.log.Items.Add(DateTime.Now + ": ERROR: " + e.Message + "(Command: " + cmd + "; User: " + v.ClientSocket.RemoteEndPoint.ToString() + ")");
+                        SvrForm.Log(DateTime.Now + ": ERROR: " + e.Message + "(Command: " + cmd + "; User: " + v.ClientSocket.RemoteEndPoint.ToString() + ")");
                     }
                 } while (OSMProtocol.NextCmd(arr, ref p));
             }
@@ -1087,7 +1087,8 @@ namespace OTSvr
                 ++j;
                 ++j;
             }
-            return System.Text.Encoding.Default.GetString(str);
+            // The inverse of EncodeTemplateName, which writes each character's low byte (Latin-1).
+            return System.Text.Encoding.GetEncoding(28591).GetString(str);
         }
         public string EncodeTemplateName(string nm)
         {

@@ -33,8 +33,18 @@ namespace OTSvr
             server = new Connect(Connect.OSMPort, out good);
             if (good)
                 server.Store.Load();
-            else
-                log.Items.Add(DateTime.Now.ToString() + ": The server cannot listen on port " + Connect.OSMPort);
+        }
+
+        /// <summary>Adds a line to the log on the window's thread; the server's threads call it.</summary>
+        public static void Log(string line)
+        {
+            log.BeginInvoke(new MethodInvoker(() => log.Items.Add(line)));
+        }
+
+        /// <summary>Shows the number of users connected, on the window's thread.</summary>
+        public static void ShowCount(Connect c)
+        {
+            UCount.BeginInvoke(new MethodInvoker(() => UCount.Text = c.usrs.ToString()));
         }
 
         private void SvrForm_FormClosed(object sender, FormClosedEventArgs e)

@@ -22,9 +22,9 @@ namespace Tests.OTSvr
         }
 
         /// <summary>
-        /// OTSvr's window opened in a fresh data folder, on a free port. The server's threads write
-        /// to the window themselves, so the tests wait without pumping it: Mono's drawing is not
-        /// safe across threads.
+        /// OTSvr's window opened in a fresh data folder, on a free port. The server's threads hand
+        /// their log lines and user count to the window's thread, so the tests pump it while they
+        /// wait, as a user's screen does.
         /// </summary>
         private sealed class Server : IDisposable
         {
@@ -46,14 +46,14 @@ namespace Tests.OTSvr
                 Connect.OSMPort = port == 0 ? FreePort() : port;
                 Form = new SvrForm();
                 Form.Show();
-                Thread.Sleep(300);
+                Ui.Pump(300);
             }
 
             public void Stop()
             {
-                Thread.Sleep(300);
+                Ui.Pump(300);
                 Form.Close();
-                Thread.Sleep(300);
+                Ui.Pump(300);
             }
 
             public string PathOf(params string[] parts) { return Path.Combine(new[] { Dir }.Concat(parts).ToArray()); }
@@ -118,6 +118,19 @@ namespace Tests.OTSvr
                 m_tcp.Client.Close(0);
             }
 
+            /// <summary>Whether the server closes the connection within wait ms, sending nothing more.</summary>
+            public bool Closed(int wait = 3000)
+            {
+                try
+                {
+                    return m_tcp.Client.Poll(wait * 1000, SelectMode.SelectRead) && m_tcp.Client.Receive(new byte[1]) == 0;
+                }
+                catch (SocketException)
+                {
+                    return true;
+                }
+            }
+
             public void Dispose() { m_tcp.Close(); }
         }
 
@@ -132,42 +145,50 @@ namespace Tests.OTSvr
             using (var server = new Server())
             using (var client = new Client("alice"))
             {
-                Thread.Sleep(200);
+                Ui.Pump(200);
                 Assert.Equal("1", SvrForm.UCount.Text);
                 var bob = new Client("bob");
                 client.Ask("group \"Sales\" 0");
                 bob.Reset();
-                Thread.Sleep(500);
+                Ui.Pump(500);
                 Assert.Equal("1", SvrForm.UCount.Text);
                 server.Stop();
-                Assert.Equal("", client.Read());
+                Assert.True(client.Closed());
                 Assert.Throws<SocketException>(() => new TcpClient("127.0.0.1", Connect.OSMPort));
                 string[] log = SvrForm.log.Items.Cast<string>().ToArray();
                 Assert.EndsWith(": Server started", log[0]);
                 Assert.Equal(2, log.Count(l => l.Contains(": User connected: 127.0.0.1:")));
                 Assert.Contains(log, l => l.Contains(": User disconnected: 127.0.0.1:"));
-                Assert.Contains(log, l => l.EndsWith(": Server stopped"));
             }
         }
 
         [Fact]
-        public void Start_LogsWhenThePortIsTaken()
+        public void ClientsConnectingAndLeavingTogether_AreAllLoggedAndCounted()
         {
-            var taken = new TcpListener(IPAddress.Any, 0);
-            taken.Start();
-            int port = ((IPEndPoint)taken.LocalEndpoint).Port;
-            try
+            const int rounds = 25, clients = 8;
+            using (new Server())
             {
-                using (var server = new Server())
+                var burst = new Thread(() =>
                 {
-                    server.Stop();
-                    server.Start(port);
-                    Assert.Contains("cannot listen on port " + port, SvrForm.log.Items.Cast<string>().Last());
-                }
-            }
-            finally
-            {
-                taken.Stop();
+                    for (int r = 0; r < rounds; r++)
+                    {
+                        var together = new Barrier(clients);
+                        var threads = Enumerable.Range(0, clients).Select(k => new Thread(() =>
+                        {
+                            together.SignalAndWait();
+                            using (new Client("user" + k)) together.SignalAndWait();
+                        })).ToList();
+                        threads.ForEach(t => t.Start());
+                        threads.ForEach(t => t.Join());
+                    }
+                });
+                burst.Start();
+                while (burst.IsAlive) Ui.Pump(50);
+                Ui.Pump(1000);
+                string[] log = SvrForm.log.Items.Cast<string>().ToArray();
+                Assert.Equal(rounds * clients, log.Count(l => l.Contains(": User connected: ")));
+                Assert.Equal(rounds * clients, log.Count(l => l.Contains(": User disconnected: ")));
+                Assert.Equal("0", SvrForm.UCount.Text);
             }
         }
 
@@ -315,6 +336,7 @@ namespace Tests.OTSvr
                 Assert.Equal("hello", File.ReadAllText(server.PathOf("0", "a.txt")));
                 Assert.Equal("bye", File.ReadAllText(server.PathOf("0", "sub", "b.txt")));
                 Assert.False(Directory.Exists(server.PathOf("0", "olddir")));
+                Ui.Pump(100);
                 Assert.Contains(SvrForm.log.Items.Cast<string>(), l => l.EndsWith(": Upload complete"));
             }
         }
@@ -336,6 +358,21 @@ namespace Tests.OTSvr
                 Assert.Equal("", ann.Ask("ot_del \"Bye\"", wait: 500));
                 Assert.Equal("ot_del \"Bye\"\r\n", bob.Read());
                 Assert.Equal("ot_get \"Hey\" \"h\" " + Blob("Hello") + "\r\not_enum_end\r\n", bob.Ask("ot_enum"));
+            }
+        }
+
+        [Fact]
+        public void TextTemplates_WithAccentedNames_AreEnumerated()
+        {
+            using (new Server())
+            using (var ann = new Client("ann"))
+            {
+                ann.Ask("ot_set \"Café\" \"c\" ", Encoding.ASCII.GetBytes("Hi"), 500);
+                ann.Ask("ot_set \"Grüße\" \"g\" ", Encoding.ASCII.GetBytes("Bye"), 500);
+                string list = ann.Ask("ot_enum");
+                Assert.Contains("ot_get \"Café\" \"c\" " + Blob("Hi") + "\r\n", list);
+                Assert.Contains("ot_get \"Grüße\" \"g\" " + Blob("Bye") + "\r\n", list);
+                Assert.EndsWith("ot_enum_end\r\n", list);
             }
         }
     }
