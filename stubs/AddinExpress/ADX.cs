@@ -45,7 +45,6 @@ namespace AddinExpress.MSO
     /// <summary>Base of every command-bar item: joins the container it is made with.</summary>
     public class ADXComponent : Component
     {
-        public ADXComponent() { }
         public ADXComponent(IContainer container) { container?.Add(this); }
     }
 
@@ -115,7 +114,6 @@ namespace AddinExpress.MSO
     {
         public ADXOlItemSendEventArgs(object item) { Item = item; }
         public object Item { get; }
-        public bool Cancel { get; set; }
     }
 
     public class ADXOutlookAppEvents : ADXComponent

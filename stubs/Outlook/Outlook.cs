@@ -92,7 +92,7 @@ namespace Microsoft.Office.Interop.Outlook
             Items = new Items(this);
         }
         internal NameSpace Session { get; }
-        public MAPIFolder Parent { get; }
+        internal MAPIFolder Parent { get; }
         public string Name { get; set; }
         public Folders Folders { get; }
         public Items Items { get; }
@@ -100,7 +100,7 @@ namespace Microsoft.Office.Interop.Outlook
         internal bool IsDeletedItems { get { return Parent != null && Parent.Parent == null && Name == "Deleted Items"; } }
     }
 
-    public class Folders : IEnumerable
+    public class Folders
     {
         private readonly NameSpace m_session;
         private readonly MAPIFolder m_parent;
@@ -126,8 +126,6 @@ namespace Microsoft.Office.Interop.Outlook
             List.Add(f);
             return f;
         }
-
-        public IEnumerator GetEnumerator() { return List.GetEnumerator(); }
     }
 
     public class Items : IEnumerable
@@ -292,7 +290,7 @@ namespace Microsoft.Office.Interop.Outlook
         public string BusinessFaxNumber { get; set; } = "";
     }
 
-    public class Attachments : IEnumerable
+    public class Attachments
     {
         internal readonly List<Attachment> List = new List<Attachment>();
         public int Count { get { return List.Count; } }
@@ -314,8 +312,6 @@ namespace Microsoft.Office.Interop.Outlook
             c.List.AddRange(List);
             return c;
         }
-
-        public IEnumerator GetEnumerator() { return List.GetEnumerator(); }
     }
 
     public class Attachment
@@ -330,7 +326,6 @@ namespace Microsoft.Office.Interop.Outlook
     public interface _Explorer
     {
         Selection Selection { get; }
-        NameSpace Session { get; }
     }
 
     public class Explorer : _Explorer
@@ -340,13 +335,12 @@ namespace Microsoft.Office.Interop.Outlook
         public NameSpace Session { get; }
     }
 
-    public class Selection : IEnumerable
+    public class Selection
     {
         internal readonly List<object> List = new List<object>();
         public int Count { get { return List.Count; } }
         public object Item(object index) { return List[Convert.ToInt32(index) - 1]; }
         public void Set(IEnumerable<object> items) { List.Clear(); List.AddRange(items); }
-        public IEnumerator GetEnumerator() { return List.GetEnumerator(); }
     }
 
     public interface _Inspector

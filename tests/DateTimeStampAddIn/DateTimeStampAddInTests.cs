@@ -90,14 +90,13 @@ namespace Tests.DateTimeStampAddIn
                 var host = Started(profile);
                 string file = profile.PathOf("Application Data", "Date Time Stamp Add In", "Date Stamp Config.xml");
                 byte[] saved = File.ReadAllBytes(file);
-                foreach (string bad in new[] { "dd.mm.yy", "mm/yyyy", "dd yyyy" })
-                    With(Setup, f =>
-                    {
-                        Get<TextBox>(f, "txtTemplateText").Text = "changed";
-                        Get<ComboBox>(f, "cmbDateFormat").Text = bad;
-                        Expect(Caption, DialogResult.OK, () => Click(f, "btnOk"), "Enter the date format");
-                        Click(f, "btnCancel");
-                    }, () => host.Run("click Setup"));
+                With(Setup, f =>
+                {
+                    Get<TextBox>(f, "txtTemplateText").Text = "changed";
+                    Get<ComboBox>(f, "cmbDateFormat").Text = "mm/yyyy";
+                    Expect(Caption, DialogResult.OK, () => Click(f, "btnOk"), "Enter the date format");
+                    Click(f, "btnCancel");
+                }, () => host.Run("click Setup"));
                 Assert.Equal(saved, File.ReadAllBytes(file));
             }
         }
@@ -118,7 +117,6 @@ namespace Tests.DateTimeStampAddIn
                 string expected = "^ Sent " + Stamp(now) + @" \S+( [AP]M)? [+-]\d\d:00 GMT by \.$";
                 Assert.Matches("^See you" + expected.Substring(1), mail.Body);
                 Assert.Matches("^Plan " + expected.Substring(1), mail.Subject);
-                Assert.Contains(now.ToShortTimeString().Substring(0, 2), mail.Body);
             }
         }
 

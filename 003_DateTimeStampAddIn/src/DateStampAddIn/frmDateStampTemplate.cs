@@ -17,8 +17,8 @@ namespace DateStampAddIn
         public frmDateStampTemplate()
         {
             InitializeComponent();
-            // Mono gives every TextBox a default ContextMenu, which would hide the tag menu above;
-            // on Windows it is null already.
+            // Mono gives every TextBox a default ContextMenu, which would hide the tag menu
+            // (contextMenuStrip1, set in the Designer file); on Windows it is null already.
             txtTemplateText.ContextMenu = null;
         }
         #endregion

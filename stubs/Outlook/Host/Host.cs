@@ -135,7 +135,6 @@ namespace OutlookHost
             if (inspector == null) return "no item is open\n";
             ADXOlItemSendEventArgs e = new ADXOlItemSendEventArgs(inspector.CurrentItem);
             foreach (ADXOutlookAppEvents ev in Parts<ADXOutlookAppEvents>()) ev.RaiseItemSend(e);
-            if (e.Cancel) return "cancelled\n";
             Outlook.OutlookItem item = (Outlook.OutlookItem)inspector.CurrentItem;
             item.Move(Folder("Sent Items"));
             App.OpenInspector = null;
@@ -177,22 +176,28 @@ namespace OutlookHost
             Control ui = new Control();
             ui.CreateControl();
             IntPtr unused = ui.Handle;
+            // Lines run in the order they came: each callback takes the next one from the queue,
+            // whatever order the callbacks run in; null is the end of the input.
+            var lines = new System.Collections.Concurrent.ConcurrentQueue<string>();
+            Action next = () =>
+            {
+                lines.TryDequeue(out string l);
+                if (l == null) Environment.Exit(0);
+                Console.Write(host.Run(l));
+                Console.Out.Flush();
+                if (l.Trim() == "quit") Environment.Exit(0);
+            };
             Thread reader = new Thread(() =>
             {
                 string line;
                 while ((line = Console.In.ReadLine()) != null)
                 {
-                    string l = line;
-                    bool quit = l.Trim() == "quit";
-                    ui.BeginInvoke(new Action(() =>
-                    {
-                        Console.Write(host.Run(l));
-                        Console.Out.Flush();
-                        if (quit) Environment.Exit(0);
-                    }));
-                    if (quit) return;
+                    lines.Enqueue(line);
+                    ui.BeginInvoke(next);
+                    if (line.Trim() == "quit") return;
                 }
-                ui.BeginInvoke(new Action(() => Environment.Exit(0)));
+                lines.Enqueue(null);
+                ui.BeginInvoke(next);
             }) { IsBackground = true };
             reader.Start();
             Application.Run();
