@@ -342,15 +342,19 @@ namespace RemoveDuplicates
                 default: s = m_removedItemsCount.ToString() + " duplicates removed."; break;
             }
 
-            Invoke(new MethodInvoker(delegate
+            try
             {
-                progressBar.Value = progressBar.Maximum;
-                this.Text = "Removing Duplicates: Done";
-                MessageBox.Show(s, "Remove Duplicates Result", MessageBoxButtons.OK, MessageBoxIcon.Information);
-                progressBar.Value = progressBar.Minimum;
-                btnRemove.Text = "Remove Now...";
-                this.Text = "Remove Duplicates";
-            }));
+                Invoke(new MethodInvoker(delegate
+                {
+                    progressBar.Value = progressBar.Maximum;
+                    this.Text = "Removing Duplicates: Done";
+                    MessageBox.Show(s, "Remove Duplicates Result", MessageBoxButtons.OK, MessageBoxIcon.Information);
+                    progressBar.Value = progressBar.Minimum;
+                    btnRemove.Text = "Remove Now...";
+                    this.Text = "Remove Duplicates";
+                }));
+            }
+            catch (InvalidOperationException) { } // the window was closed during the run
         }
         
         ///**EVENTS**///

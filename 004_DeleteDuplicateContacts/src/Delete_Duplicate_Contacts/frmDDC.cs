@@ -490,15 +490,19 @@ namespace Delete_Duplicate_Contacts
                 case 1: strMsg = "1 duplicate removed."; break;
                 default: strMsg = m_removedItemsCount.ToString() + " duplicates removed."; break;
             }
-            Invoke(new MethodInvoker(delegate
+            try
             {
-                progressBar.Value = progressBar.Maximum;
-                this.Text = "Removing Duplicate Contacts: Done";
-                MessageBox.Show(strMsg, "Delete Duplicate Contacts Result", MessageBoxButtons.OK, MessageBoxIcon.Information);
-                progressBar.Value = progressBar.Minimum;
-                btnRemove.Text = "Remove Now...";
-                this.Text = "Delete Duplicate Contacts";
-            }));
+                Invoke(new MethodInvoker(delegate
+                {
+                    progressBar.Value = progressBar.Maximum;
+                    this.Text = "Removing Duplicate Contacts: Done";
+                    MessageBox.Show(strMsg, "Delete Duplicate Contacts Result", MessageBoxButtons.OK, MessageBoxIcon.Information);
+                    progressBar.Value = progressBar.Minimum;
+                    btnRemove.Text = "Remove Now...";
+                    this.Text = "Delete Duplicate Contacts";
+                }));
+            }
+            catch (InvalidOperationException) { } // the window was closed during the run
         }
         #endregion DeleteDuplicates
     }
