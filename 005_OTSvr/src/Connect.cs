@@ -82,12 +82,15 @@ namespace OTSvr
             }
             catch
             {
+                if (listener != null)
+                    listener.Close();
                 return false;
             }
         }
         ~Connect()
         {
-            AcceptThread.Abort();
+            if (AcceptThread != null)
+                AcceptThread.Abort();
         }
         public bool StartServer()
         {
@@ -156,18 +159,30 @@ namespace OTSvr
         }
         public void Broadcast(byte[] data)
         {
-            foreach (PoolEnt i in Cons)
+            foreach (PoolEnt i in (ArrayList)Cons.Clone())
             {
-                i.Sock.Send(data);
+                try
+                {
+                    i.Sock.Send(data);
+                }
+                catch
+                {
+                }
             }
         }
         public void ExclusiveBroadcast(Socket s, byte[] data)
         {
-            foreach (PoolEnt i in Cons)
+            foreach (PoolEnt i in (ArrayList)Cons.Clone())
             {
                 if (i.Sock != s)
                 {
-                    i.Sock.Send(data);
+                    try
+                    {
+                        i.Sock.Send(data);
+                    }
+                    catch
+                    {
+                    }
                 }
             }
         }
@@ -177,9 +192,10 @@ namespace OTSvr
             PoolEnt i = ce.Entry;
             Connect c = ce.Server;
             Socket s = i.Sock;
-            string endp = s.RemoteEndPoint.ToString();
+            string endp = "";
             try
             {
+                endp = s.RemoteEndPoint.ToString();
                 Connect.LocalVars v = new LocalVars();
                 v.User = null;
                 v.ClientSocket = s;
@@ -312,12 +328,13 @@ namespace OTSvr
                                             }
                                     }
 
-                                    if (v.User != null)
+                                    if ((v.User != null) && (v.User.Banned == false))
                                     {
                                         v.ClientSocket.Send(Encoding.Default.GetBytes(Store.MakeUserString(v.User, true, true)));
                                     }
                                     else
                                     {
+                                        v.User = null;
                                         try
                                         {
                                             System.Diagnostics.EventLog.WriteEntry(this.sSource, "[OSM] User login \"" + name + "\" from " + v.ClientSocket.RemoteEndPoint.ToString() + " was rejected", System.Diagnostics.EventLogEntryType.Warning, 10004);
@@ -403,7 +420,7 @@ namespace OTSvr
                                         if ((v.User.UserRole == OSMUser.Role.Admin) && (u.Group != Store.Avail) && (u.Group != v.User.Group))
                                             good = false;
                                     }
-                                    if ((good == false) || (u.UserRole > v.User.UserRole))
+                                    if ((good == false) || (u.UserRole > v.User.UserRole) || ((u == v.User) && ((u.UserRole != role) || (u.Banned != banned))))
                                     {
                                         break;
                                     }
@@ -770,6 +787,7 @@ namespace OTSvr
                                     }
                                     if (len < 0)
                                     {
+                                        f.Close();
                                         break;
                                     }
                                     byte[] arr1 = new byte[len];
@@ -791,7 +809,7 @@ namespace OTSvr
                             case "upload":
                                 {
                                     string group=OSMProtocol.GetStrPar(arr,ref p);
-                                    if (group != v.User.Group.Name)
+                                    if ((v.User == null) || (v.User.UserRole == OSMUser.Role.User) || (group != v.User.Group.Name))
                                     {
                                         break;
                                     }
@@ -821,7 +839,7 @@ namespace OTSvr
                                             {
                                                 parent = a[0];
                                             }
-                                            if (v.User.Group.Template != parent)
+                                            if ((v.User == null) || (v.User.UserRole == OSMUser.Role.User) || (v.User.Group.Template != parent))
                                             {
                                                 break;
                                             }
@@ -867,7 +885,7 @@ namespace OTSvr
                                     {
                                         break;
                                     }
-                                    if (ss[0] != v.User.Group.Template)
+                                    if ((v.User == null) || (v.User.UserRole == OSMUser.Role.User) || (ss[0] != v.User.Group.Template))
                                     {
                                         break;
                                     }
@@ -923,7 +941,7 @@ namespace OTSvr
                                     string fname = fn; 
                                     if ((offs + bts) > fullLen)
                                     {
-                                        System.Windows.Forms.MessageBox.Show(fullLen.ToString());
+                                        SvrForm.Log(DateTime.Now + ": Upload data past the end of \"" + fn + "\": " + fullLen.ToString());
                                     }
                                     string fn1 = LocalPath(fname);
                                     string[] ss = fname.Split('\\');
@@ -933,7 +951,7 @@ namespace OTSvr
                                     }
                                     string fld = ss[0];
                                     string affld = fld;
-                                    if (ss[0] != v.User.Group.Template)
+                                    if ((v.User == null) || (v.User.UserRole == OSMUser.Role.User) || (ss[0] != v.User.Group.Template))
                                     {
                                         break;
                                     }
@@ -1020,12 +1038,20 @@ namespace OTSvr
                                 } break;
                             case "ot_del":
                                 {
+                                    if (v.User == null)
+                                    {
+                                        break;
+                                    }
                                     string ContName = OSMProtocol.GetStrPar(arr, ref p);
                                     this.DeleteTemplate(ContName);
                                     this.ExclusiveBroadcast(v.ClientSocket, Encoding.Default.GetBytes("ot_del \"" + ContName + "\"\r\n"));
                                 } break;
                             case "ot_ren":
                                 {
+                                    if (v.User == null)
+                                    {
+                                        break;
+                                    }
                                     string OldName = OSMProtocol.GetStrPar(arr, ref p);
                                     string NewName = OSMProtocol.GetStrPar(arr, ref p);
                                     this.RenameTemplate(OldName, NewName);
@@ -1033,6 +1059,10 @@ namespace OTSvr
                                 } break;
                             case "ot_set":
                                 {
+                                    if (v.User == null)
+                                    {
+                                        break;
+                                    }
                                     string ContName = OSMProtocol.GetStrPar(arr, ref p);
                                     char Hot = OSMProtocol.GetStrPar(arr, ref p)[0];
                                     byte[] Content = OSMProtocol.GetPar(arr, ref p);
@@ -1087,19 +1117,19 @@ namespace OTSvr
                 ++j;
                 ++j;
             }
-            // The inverse of EncodeTemplateName, which writes each character's low byte (Latin-1).
-            return System.Text.Encoding.GetEncoding(28591).GetString(str);
+            return System.Text.Encoding.Default.GetString(str);
         }
         public string EncodeTemplateName(string nm)
         {
-            int l = nm.Length;
+            byte[] nb = System.Text.Encoding.Default.GetBytes(nm);
+            int l = nb.Length;
             byte[] str = new byte[(l << 1) + 4];
             System.Array.Copy(System.Text.Encoding.Default.GetBytes(".tpt"), 0, str, (l << 1), 4);
             int i = 0;
             int j = 0;
             while (i < l)
             {
-                byte bb = (byte)nm[i];
+                byte bb = nb[i];
                 int k1 = bb / 16;
                 int k2 = bb % 16;
                 str[j] = (byte)(k1 >= 10 ? k1 + 55 : k1 + 48);

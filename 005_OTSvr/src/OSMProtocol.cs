@@ -92,6 +92,7 @@ if ( arr[pos] == (byte)0x1f )
         pos += parlen;
         return;
         }
+    return;
     }
 // the parameter is a quoted string
 if ( arr[pos] == 34 )

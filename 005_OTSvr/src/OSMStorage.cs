@@ -14,6 +14,7 @@ public void Clear()
 Groups = new System.Collections.ArrayList();
 Avail = new OSMGroup();
 Users = new System.Collections.ArrayList();
+DefGroup = null;
 }
 
 /// <summary>
@@ -85,7 +86,7 @@ else
     s = " \"";
 
 string us = "user \"" + u.Name + "\" " + ((int)u.UserRole) + " " + (u.Banned ? 1 : 0) + s +
-             u.Assigner + "\" " + (login ? "1" : "0") + " \"" + u.Group.Template + "\"\r\n";
+             u.Assigner + "\" " + (login ? "1" : "0") + " \"" + (u.Group != null ? u.Group.Template : "") + "\"\r\n";
 return us;
 }
 
@@ -104,7 +105,8 @@ public void Save()
 {
 string fn = ("OSM Users.dat");
 System.IO.FileStream f = System.IO.File.Create(fn);
-
+try
+{
 // Ungrouped users go first, and each group line precedes its users, so Load restores membership.
 SaveGroupUsers( f, Avail );
 
@@ -117,8 +119,11 @@ foreach ( OSMGroup g in Groups )
 	f.Write( tb, 0, tb.Length );
 	SaveGroupUsers( f, g );
 	}
-
+}
+finally
+{
 f.Close();
+}
 }
 
 public OSMUser FindUser( string name )

@@ -73,9 +73,9 @@ namespace Tests.OTSvr
             private readonly TcpClient m_tcp = new TcpClient("127.0.0.1", Connect.OSMPort);
             public readonly string Login;
 
-            public Client(string name)
+            public Client(string name, int wait = 3000)
             {
-                Login = Ask("login \"" + name + "\"");
+                Login = Ask("login \"" + name + "\"", wait: wait);
             }
 
             public void Send(string line, byte[] data = null)
@@ -167,6 +167,7 @@ namespace Tests.OTSvr
         {
             const int rounds = 25, clients = 8;
             using (new Server())
+            using (var writer = new Client("writer"))
             {
                 var burst = new Thread(() =>
                 {
@@ -176,19 +177,25 @@ namespace Tests.OTSvr
                         var threads = Enumerable.Range(0, clients).Select(k => new Thread(() =>
                         {
                             together.SignalAndWait();
-                            using (new Client("user" + k)) together.SignalAndWait();
+                            using (new TcpClient("127.0.0.1", Connect.OSMPort)) together.SignalAndWait();
                         })).ToList();
                         threads.ForEach(t => t.Start());
                         threads.ForEach(t => t.Join());
                     }
                 });
                 burst.Start();
-                while (burst.IsAlive) Ui.Pump(50);
+                while (burst.IsAlive)
+                {
+                    for (int n = 0; n < 20; n++)
+                        writer.Send("ot_set \"T\" \"t\" ", Encoding.ASCII.GetBytes("text"));
+                    Ui.Pump(5);
+                }
                 Ui.Pump(1000);
                 string[] log = SvrForm.log.Items.Cast<string>().ToArray();
-                Assert.Equal(rounds * clients, log.Count(l => l.Contains(": User connected: ")));
+                Assert.Equal(rounds * clients + 1, log.Count(l => l.Contains(": User connected: ")));
                 Assert.Equal(rounds * clients, log.Count(l => l.Contains(": User disconnected: ")));
-                Assert.Equal("0", SvrForm.UCount.Text);
+                Assert.DoesNotContain(log, l => l.Contains(": ERROR: "));
+                Assert.Equal("1", SvrForm.UCount.Text);
             }
         }
 
@@ -199,11 +206,14 @@ namespace Tests.OTSvr
             using (var root = new Client("root"))
             {
                 Assert.Equal("user \"root\" 2 0 \"\" \"\" 1 \"\"\r\n", root.Login);
-                using (var ann = new Client("ann"))
-                    Assert.Equal("user \"ann\" 0 1 \"\" \"\" 1 \"\"\r\n", ann.Login);
+                using (var ann = new Client("ann", 500))
+                    Assert.Equal("", ann.Login);
                 root.Ask("group \"Sales\" 1");
                 using (var bob = new Client("bob"))
                     Assert.Equal("user \"bob\" 0 0 \"Sales\" \"\" 1 \"0\"\r\n", bob.Login);
+                root.Ask("user \"adm\" 1 1 \"Sales\"");
+                using (var adm = new Client("adm", 500))
+                    Assert.Equal("", adm.Ask("fill", wait: 500));
                 using (var root2 = new Client("root"))
                     Assert.Equal("user \"root\" 2 0 \"\" \"\" 1 \"\"\r\n", root2.Login);
             }
@@ -215,7 +225,7 @@ namespace Tests.OTSvr
             using (var server = new Server())
             {
                 using (var root = new Client("root"))
-                using (var other = new Client("ann"))
+                using (var other = new Client("ann", 500))
                 {
                     root.Ask("group \"Sales\" 0");
                     other.Read();
@@ -228,8 +238,8 @@ namespace Tests.OTSvr
                 server.Start();
                 using (var carl = new Client("carl"))
                     Assert.Equal("user \"carl\" 1 0 \"Sales\" \"root\" 1 \"0\"\r\n", carl.Login);
-                using (var ann = new Client("ann"))
-                    Assert.Equal("user \"ann\" 0 1 \"\" \"\" 1 \"\"\r\n", ann.Login);
+                using (var ann = new Client("ann", 500))
+                    Assert.Equal("", ann.Login);
             }
         }
 
@@ -243,6 +253,7 @@ namespace Tests.OTSvr
                 root.Ask("group \"Staff\" 0");
                 root.Ask("user \"adm\" 1 0 \"Sales\"");
                 root.Ask("user \"out\" 0 0 \"Staff\"");
+                root.Ask("user \"plain\" 0 0 \"\"");
                 using (var plain = new Client("plain"))
                 using (var adm = new Client("adm"))
                 {
@@ -255,6 +266,8 @@ namespace Tests.OTSvr
                     Assert.Equal("", adm.Ask("user \"root\" 0 0 \"Sales\"", wait: 500));
                     Assert.Equal("", adm.Ask("user \"adm\" 1 1 \"Sales\"", wait: 500));
                     Assert.Equal("", root.Ask("user \"root\" 1 0 \"\"", wait: 500));
+                    Assert.Equal("", adm.Ask("user \"adm\" 0 0 \"\"", wait: 500));
+                    Assert.Contains("user \"adm\" 1 0 \"Sales\"", root.Ask("fill"));
                     Assert.Equal("user \"plain\" 0 0 \"Sales\" \"adm\" 0 \"0\"\r\n", adm.Ask("user \"plain\" 0 0 \"Sales\""));
                     Assert.Equal("deluser \"plain\"\r\n", adm.Ask("deluser \"plain\""));
                 }
@@ -317,7 +330,16 @@ namespace Tests.OTSvr
             {
                 root.Ask("group \"Sales\" 0");
                 root.Ask("user \"adm\" 1 0 \"Sales\"");
+                root.Ask("user \"plain\" 0 0 \"Sales\"");
                 File.WriteAllText(server.PathOf("0", "old.txt"), "old");
+                using (var plain = new Client("plain"))
+                {
+                    Assert.Equal("", plain.Ask("upload \"Sales\"", wait: 500));
+                    Assert.Equal("", plain.Ask("u_ls \"0\\a.txt\"", wait: 500));
+                    Assert.Equal("", plain.Ask("u_file \"0\\new.txt\" \"1/1/2026\" 5 1", wait: 500));
+                    Assert.True(File.Exists(server.PathOf("0", "old.txt")));
+                    Assert.False(File.Exists(server.PathOf("0", "new.txt")));
+                }
                 Directory.CreateDirectory(server.PathOf("0", "olddir"));
                 File.WriteAllText(server.PathOf("0", "a.txt"), "hellx");
                 using (var adm = new Client("adm"))
@@ -333,6 +355,11 @@ namespace Tests.OTSvr
                     Assert.Equal("update \"0\"\r\n", adm.Ask("u_data \"0\\sub\\b.txt\" 0 3 3 ", Encoding.ASCII.GetBytes("bye")));
                     Assert.Equal("update \"0\"\r\n", root.Read());
                 }
+                using (var adm = new Client("adm"))
+                {
+                    adm.Ask("u_file \"0\\c.txt\" \"1/1/2026\" 5 1");
+                    Assert.Equal("update \"0\"\r\n", adm.Ask("u_data \"0\\c.txt\" 0 5 4 ", Encoding.ASCII.GetBytes("hello")));
+                }
                 Assert.Equal("hello", File.ReadAllText(server.PathOf("0", "a.txt")));
                 Assert.Equal("bye", File.ReadAllText(server.PathOf("0", "sub", "b.txt")));
                 Assert.False(Directory.Exists(server.PathOf("0", "olddir")));
@@ -344,9 +371,10 @@ namespace Tests.OTSvr
         [Fact]
         public void TextTemplates_AreStoredSentEnumeratedRenamedAndDeleted()
         {
-            using (new Server())
+            using (new Server(dir => File.WriteAllText(Path.Combine(dir, "OSM Users.dat"), "user \"ann\" 0 0 \"\"\r\nuser \"bob\" 0 0 \"\"\r\n")))
             using (var ann = new Client("ann"))
             using (var bob = new Client("bob"))
+            using (var carl = new Client("carl", 500))
             {
                 Assert.Equal("", ann.Ask("ot_set \"Hi\" \"h\" ", Encoding.ASCII.GetBytes("Hello"), 500));
                 Assert.Equal("ot_get \"Hi\" \"h\" " + Blob("Hello") + "\r\n", bob.Read());
@@ -357,6 +385,8 @@ namespace Tests.OTSvr
                 Assert.Equal("ot_ren \"Hi\" \"Hey\"\r\n", bob.Read());
                 Assert.Equal("", ann.Ask("ot_del \"Bye\"", wait: 500));
                 Assert.Equal("ot_del \"Bye\"\r\n", bob.Read());
+                carl.Send("ot_del \"Hey\"");
+                Assert.Equal("", bob.Read(500));
                 Assert.Equal("ot_get \"Hey\" \"h\" " + Blob("Hello") + "\r\not_enum_end\r\n", bob.Ask("ot_enum"));
             }
         }
@@ -369,11 +399,20 @@ namespace Tests.OTSvr
             {
                 ann.Ask("ot_set \"Café\" \"c\" ", Encoding.ASCII.GetBytes("Hi"), 500);
                 ann.Ask("ot_set \"Grüße\" \"g\" ", Encoding.ASCII.GetBytes("Bye"), 500);
+                ann.Ask("ot_set \"Привет\" \"p\" ", Encoding.ASCII.GetBytes("Yo"), 500);
                 string list = ann.Ask("ot_enum");
+                Assert.Contains("ot_get \"Привет\" \"p\" " + Blob("Yo") + "\r\n", list);
                 Assert.Contains("ot_get \"Café\" \"c\" " + Blob("Hi") + "\r\n", list);
                 Assert.Contains("ot_get \"Grüße\" \"g\" " + Blob("Bye") + "\r\n", list);
                 Assert.EndsWith("ot_enum_end\r\n", list);
             }
+        }
+
+        [Fact]
+        public void NextCmd_StopsAtABinaryMarkerThatEndsTheData()
+        {
+            int pos = 0;
+            Assert.False(OSMProtocol.NextCmd(new byte[] { (byte)'a', 32, 0x1F }, ref pos));
         }
     }
 }
