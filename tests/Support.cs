@@ -126,6 +126,12 @@ namespace Tests
         /// <summary>Waits until count new PDFs are complete (or the time is up) and returns their text.</summary>
         public List<string> Wait(int count, int seconds = 30)
         {
+            return WaitFiles(count, seconds).Select(Text).ToList();
+        }
+
+        /// <summary>Waits as Wait does and returns the new PDFs' paths.</summary>
+        public List<string> WaitFiles(int count, int seconds = 30)
+        {
             var sw = Stopwatch.StartNew();
             List<string> fresh;
             while (true)
@@ -135,11 +141,10 @@ namespace Tests
                 Ui.Pump(200);
             }
             Ui.Pump(1500); // cups-pdf writes a file in steps
-            fresh = Files().Where(f => !m_before.Contains(f)).OrderBy(File.GetLastWriteTimeUtc).ToList();
-            return fresh.Select(Text).ToList();
+            return Files().Where(f => !m_before.Contains(f)).OrderBy(File.GetLastWriteTimeUtc).ToList();
         }
 
-        private static string Text(string pdf)
+        public static string Text(string pdf)
         {
             var p = Process.Start(new ProcessStartInfo("pdftotext", "\"" + pdf + "\" -")
             { UseShellExecute = false, RedirectStandardOutput = true });

@@ -51,11 +51,18 @@ namespace AutomaticOutlookPrint
                     string file = Path.Combine(config.sTempFolder, sName);
 
                     // The extension includes its dot, so file-type entries must be written as
-                    // ".pdf" to match. Attachments with the same name overwrite one another.
+                    // ".pdf" to match. A second attachment of the same name gets its number in
+                    // front, and one that cannot be saved is left out.
+                    if (files.Contains(file))
+                        file = Path.Combine(config.sTempFolder, i + " " + sName);
                     if (rChecker.RuleCheck(config.sPrintWithFileType, Path.GetExtension(file)))
                     {
-                        files.Add(file);
-                        mailItem.Attachments.Item(i).SaveAsFile(file);
+                        try
+                        {
+                            mailItem.Attachments.Item(i).SaveAsFile(file);
+                            files.Add(file);
+                        }
+                        catch { }
                     }
                 }
 

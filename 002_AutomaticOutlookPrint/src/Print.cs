@@ -125,8 +125,8 @@ namespace AutomaticOutlookPrint
                 Image img = Image.FromFile(m_sCurrentFileToPrint);
 
                 // PaperSize always reports portrait width and height, so the two values are
-                // swapped unless LandscapeAngle is 90.
-                bool bIschanged = (e.PageSettings.PrinterSettings.LandscapeAngle == 90);
+                // swapped unless the page is printed in landscape.
+                bool bIschanged = e.PageSettings.Landscape;
 
                 float fPrinterHeight;
                 float fPrinterWidth;
@@ -157,17 +157,20 @@ namespace AutomaticOutlookPrint
                 {
                     float fHeighPrintPageRatio = fPrinterHeight / fImageHeghit;
                     float fWidthPrintPageRatio = fPrinterWidth / fImageWidth;
-                    // One scale factor is used for both sides, so the aspect ratio is kept. For
-                    // example, a 200-unit span between margins and an image dimension of 1000 give
-                    // a factor of 0.2.
-                    float fMarginRatio = (fMarginRight - fMarginLeft)/fImageHeghit;
+                    // One scale factor is used for both sides, so the aspect ratio is kept: the
+                    // smaller of the two margin spans divided by the image side along it, so the
+                    // whole image fits. For example, a 200-unit span and an image dimension of
+                    // 1000 give a factor of 0.2.
+                    float fMarginRatio = System.Math.Min((fMarginRight - fMarginLeft) / fImageHeghit,
+                        (fMarginBottom - fMarginTop) / fImageWidth);
 
                     if (fWidthPrintPageRatio >= fHeighPrintPageRatio)
                     {
                         if (!bIschanged)
                         {
                             img.RotateFlip(RotateFlipType.Rotate90FlipNone);
-                            fMarginRatio = (fMarginBottom - fMarginTop) / fImageHeghit;
+                            fMarginRatio = System.Math.Min((fMarginBottom - fMarginTop) / fImageHeghit,
+                                (fMarginRight - fMarginLeft) / fImageWidth);
                         }
                     }
 
@@ -211,13 +214,17 @@ namespace AutomaticOutlookPrint
                 p.StartInfo.Verb = "Print";
                 p.StartInfo.WindowStyle = ProcessWindowStyle.Hidden;
 
-                p.Start();
+                // Start returns false when the shell hands the file to a program that is already
+                // running; there is no process to wait for then.
+                if (!p.Start())
+                    return;
 
                 try
                 {
                     // This call blocks until the print process exits, so the next file or copy is
-                    // not started until the shell print has finished.
-                    p.WaitForExit();
+                    // not started until the shell print has finished; a viewer that stays open
+                    // after printing is waited for a minute at most.
+                    p.WaitForExit(60000);
                 }
                 catch
                 {

@@ -72,6 +72,10 @@ namespace AutomaticOutlookPrint
 
                 isToColentences = SmallCheck(config.bToAddress, config.sToAddress,
                     mailItem.To);                
+                // To joins the recipients with the separator, so each one is checked on its own.
+                if (config.bToAddress)
+                    foreach (string sTo in mailItem.To.Split(m_sSeparator.ToCharArray()))
+                        isToColentences |= RuleCheck(config.sToAddress, sTo);
                 
                 doPrint = (isSubjectColentences && isSenderNameColentences &&
                     isSenderAddressColentences && isToColentences) ? true : false;

@@ -132,9 +132,15 @@ namespace AutomaticOutlookPrint
             config.bCenterImage = chkCenterImage.Checked;
             config.bCollate  = chkCollate.Checked ;
 
-            // Throws FormatException on empty or non-numeric text. This happens before
-            // SaveConfigFile, so in that case no setting is saved.
-            config.iNumberOfPrintCopy = int.Parse(txtNumberOfCopyToPrintAttachment.Text);
+            // Empty or non-numeric text is refused with a message and nothing is saved; clearing
+            // DialogResult keeps the dialog open.
+            if (!int.TryParse(txtNumberOfCopyToPrintAttachment.Text, out config.iNumberOfPrintCopy))
+            {
+                DialogResult = DialogResult.None;
+                MessageBox.Show("The number of copies must be a whole number.", "Automatic Outlook Print",
+                    MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                return;
+            }
             config.sTempFolder = txtTempFolder.Text;
 
             config.bPrintAutomatically = chkPrintAutomatically.Checked;
@@ -178,7 +184,7 @@ namespace AutomaticOutlookPrint
             chkCenterImage.Checked = config.bCenterImage;
             chkCollate.Checked = config.bCollate;
 
-            // Written as plain digits so int.Parse in btnOK_Click reads it back.
+            // Written as plain digits so btnOK_Click reads it back.
             txtNumberOfCopyToPrintAttachment.Text = config.iNumberOfPrintCopy.ToString();
 
             txtTempFolder.Text = config.sTempFolder;

@@ -1,7 +1,9 @@
 using System;
+using System.Diagnostics;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
+using System.Linq;
 using System.Windows.Forms;
 using AutomaticOutlookPrint;
 using OutlookHost;
@@ -84,16 +86,16 @@ namespace Tests.AutomaticOutlookPrint
                 {
                     Type(f, "txtSubject", "third");
                     Type(f, "txtNumberOfCopyToPrintAttachment", "two");
-                    Assert.Throws<FormatException>(() => Click(f, "btnOK"));
-                    f.Close();
+                    Expect("Automatic Outlook Print", DialogResult.OK, () => Click(f, "btnOK"), "whole number");
+                    Click(f, "btnCancel");
                 }, () => host.Run("click Setup"));
                 Assert.Equal(saved, File.ReadAllBytes(ConfigFile(profile)));
             }
         }
 
         /// <summary>
-        /// Settings for printing mails whose subject is Report or Invoice, with their images, saved
-        /// in the default temp folder (the settings folder).
+        /// Settings for printing mails to me@example.org whose subject is Report or Invoice, with
+        /// their images fitted to the page, saved in the default temp folder (the settings folder).
         /// </summary>
         private static void PrintInvoices(Host host, Profile profile, bool on)
         {
@@ -101,6 +103,7 @@ namespace Tests.AutomaticOutlookPrint
             {
                 Get<RadioButton>(f, "rdbOnly").Checked = true;
                 Check(f, "chkSubject", true); Type(f, "txtSubject", "Report; Invoice");
+                Check(f, "chkToAddress", true); Type(f, "txtToAddress", "me@example.org");
                 Check(f, "chkPrintEmails", true);
                 Check(f, "chkPrintAttachments", true); Type(f, "txtPrintAttachments", ".png;.bmp");
                 Type(f, "txtNumberOfCopyToPrintAttachment", "2");
@@ -112,9 +115,13 @@ namespace Tests.AutomaticOutlookPrint
         private static string Mail(Host host, Profile profile, string subject)
         {
             string png = profile.PathOf("chart.png"), txt = profile.PathOf("notes.txt");
-            using (var bmp = new Bitmap(40, 20)) bmp.Save(png, ImageFormat.Png);
+            using (var bmp = new Bitmap(100, 400))
+            {
+                using (var g = Graphics.FromImage(bmp)) g.Clear(Color.Black);
+                bmp.Save(png, ImageFormat.Png);
+            }
             File.WriteAllText(txt, "not listed");
-            return host.Run("mail Inbox|Subject=" + subject + "|SenderName=Ann|To=me@example.org|Body=Please pay\\nby Friday|Attach="
+            return host.Run("mail Inbox|Subject=" + subject + "|SenderName=Ann|To=Bob; me@example.org|Body=Please pay\\nby Friday|Attach="
                 + png + "|Attach=" + txt).Trim().Split(' ')[1];
         }
 
@@ -129,11 +136,37 @@ namespace Tests.AutomaticOutlookPrint
                 var printed = new Printed();
                 host.Run("newmail " + id);
 
-                var pages = printed.Wait(3);
+                var pdfs = printed.WaitFiles(3);
+                var pages = pdfs.Select(Printed.Text).ToList();
                 Assert.Equal(3, pages.Count);
                 Assert.Single(pages, t => t.Contains("Subject: INVOICE") && t.Contains("Please pay") && t.Contains("by Friday"));
+                // The tall image is fitted inside the page and centred across it.
+                Rectangle ink = Ink(pdfs.First(p => !Printed.Text(p).Contains("Subject")), out Size page);
+                Assert.True(ink.Top > 0 && ink.Bottom < page.Height && ink.Left > 0 && ink.Right < page.Width, ink + " on " + page);
+                Assert.InRange(ink.Left + ink.Width / 2, page.Width / 2 - 3, page.Width / 2 + 3);
                 Assert.Equal(new[] { ConfigFile(profile) }, Directory.GetFiles(Path.GetDirectoryName(ConfigFile(profile))));
                 Assert.True(((Outlook.MailItem)host.App.Session.GetItemFromID(id, null)).UnRead);
+            }
+        }
+
+        /// <summary>The bounds of the dark pixels of a printed page, rendered at 30 dpi.</summary>
+        private static Rectangle Ink(string pdf, out Size page)
+        {
+            string png = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
+            Process.Start(new ProcessStartInfo("pdftoppm", "-r 30 -png -singlefile \"" + pdf + "\" " + png) { UseShellExecute = false }).WaitForExit();
+            using (var bmp = new Bitmap(png + ".png"))
+            {
+                page = bmp.Size;
+                int left = bmp.Width, top = bmp.Height, right = -1, bottom = -1;
+                for (int y = 0; y < bmp.Height; y++)
+                    for (int x = 0; x < bmp.Width; x++)
+                        if (bmp.GetPixel(x, y).GetBrightness() < 0.5)
+                        {
+                            left = Math.Min(left, x); right = Math.Max(right, x);
+                            top = Math.Min(top, y); bottom = Math.Max(bottom, y);
+                        }
+                File.Delete(png + ".png");
+                return Rectangle.FromLTRB(left, top, right + 1, bottom + 1);
             }
         }
 
