@@ -16,6 +16,7 @@ namespace Microsoft.Office.Interop.Outlook
 {
     public enum OlDefaultFolders { olFolderDeletedItems = 3, olFolderInbox = 6, olFolderContacts = 10 }
     public enum OlItemType { olMailItem = 0 }
+    public enum OlBodyFormat { olFormatPlain = 1, olFormatHTML = 2 }
 
     public interface _Application
     {
@@ -185,7 +186,7 @@ namespace Microsoft.Office.Interop.Outlook
     public abstract class OutlookItem
     {
         public string EntryID { get; internal set; }
-        public string Body { get; set; } = "";
+        public virtual string Body { get; set; } = "";
         public DateTime CreationTime { get; set; } = DateTime.Now;
         internal MAPIFolder Folder { get; set; }
         internal MAPIFolder PendingFolder { get; set; }
@@ -234,6 +235,30 @@ namespace Microsoft.Office.Interop.Outlook
         public string SenderName { get; set; } = "";
         public bool UnRead { get; set; } = true;
         public Attachments Attachments { get; private set; } = new Attachments();
+        public OlBodyFormat BodyFormat { get; private set; } = OlBodyFormat.olFormatPlain;
+        private string m_html;
+
+        /// <summary>Setting it makes the mail an HTML mail.</summary>
+        public string HTMLBody
+        {
+            get { return m_html; }
+            set { m_html = value; BodyFormat = OlBodyFormat.olFormatHTML; }
+        }
+
+        /// <summary>
+        /// One body, as in Outlook: on an HTML mail this is its text, and setting it replaces the
+        /// HTML with that plain text, so the formatting is gone.
+        /// </summary>
+        public override string Body
+        {
+            get { return BodyFormat == OlBodyFormat.olFormatHTML ? System.Net.WebUtility.HtmlDecode(System.Text.RegularExpressions.Regex.Replace(m_html, "<[^>]*>", "")) : base.Body; }
+            set
+            {
+                base.Body = value;
+                if (BodyFormat == OlBodyFormat.olFormatHTML)
+                    m_html = "<html><body>" + System.Net.WebUtility.HtmlEncode(value) + "</body></html>";
+            }
+        }
         /// <summary>There is no MAPI session here.</summary>
         public object MAPIOBJECT { get { return null; } }
 

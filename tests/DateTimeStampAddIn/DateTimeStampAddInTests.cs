@@ -1,8 +1,12 @@
 using System;
+using System.Diagnostics;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
+using System.Threading;
 using System.Windows.Forms;
+using AddinExpress.MSO;
 using DateTimeStampAddIn;
 using OutlookHost;
 using Xunit;
@@ -49,11 +53,18 @@ namespace Tests.DateTimeStampAddIn
         [Fact]
         public void Setup_AsksFirst_SavesTemplateWithTagsAndFormat_AndShowsThemAgain()
         {
+            CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+            var shortYear = (CultureInfo)CultureInfo.InvariantCulture.Clone();
+            shortYear.DateTimeFormat.ShortDatePattern = "dd/MM/yy";
+            Thread.CurrentThread.CurrentCulture = shortYear;
             using (var profile = new Profile())
+            try
             {
                 var host = new Host(new AddinModule());
                 Expect(Caption, DialogResult.Yes, () => With(Setup, f =>
                 {
+                    // The first default comes from the culture's short date pattern.
+                    Assert.Equal("dd/mm/yyyy", Get<ComboBox>(f, "cmbDateFormat").Text);
                     var text = Get<TextBox>(f, "txtTemplateText");
                     Tag(f, "insertTimeStamp"); Tag(f, "insertDateStamp"); Tag(f, "insertTimeZone");
                     Tag(f, "userName"); Tag(f, "fullName"); Tag(f, "displayName");
@@ -79,6 +90,10 @@ namespace Tests.DateTimeStampAddIn
                     Assert.True(Get<CheckBox>(f, "chkInsertBody").Checked);
                     Click(f, "btnCancel");
                 }, () => host.Run("click Setup"));
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = culture;
             }
         }
 
@@ -152,8 +167,52 @@ namespace Tests.DateTimeStampAddIn
                 Assert.Equal("b" + stamp, Send(true));
                 Assert.Equal("b" + stamp, Send(false));
 
+                // An HTML mail keeps its formatting.
+                string html = host.Run("mail Inbox|Subject=h|HTMLBody=<html><body><b>b</b></body></html>").Split(' ')[1].Trim();
+                host.Run("open " + html);
+                host.Run("send");
+                Assert.Equal("<html><body><b>b</b>" + stamp + "</body></html>", ((Outlook.MailItem)host.App.Session.GetItemFromID(html, null)).HTMLBody);
+
+                // Sent from the reading pane while another mail is open: the mail sent gets the stamp.
+                string open = host.Run("mail Inbox|Subject=o|Body=o").Split(' ')[1].Trim();
+                var sent = (Outlook.MailItem)host.App.Session.GetItemFromID(host.Run("mail Inbox|Subject=s|Body=b").Split(' ')[1].Trim(), null);
+                host.Run("open " + open);
+                foreach (ADXOutlookAppEvents events in host.Module.GetContainer().Components.OfType<ADXOutlookAppEvents>())
+                    events.RaiseItemSend(new ADXOlItemSendEventArgs(sent));
+                Assert.Equal("b" + stamp, sent.Body);
+                Assert.Equal("o", ((Outlook.MailItem)host.App.Session.GetItemFromID(open, null)).Body);
+
                 Configure(host, " [<DateStamp>]", "dd mmmm yyyy", false, false, true);
                 Assert.Equal("b", Send(false));
+            }
+        }
+
+        [Fact]
+        public void TimeZoneTag_ShowsTheOffsetInEffect_DaylightSavingIncluded()
+        {
+            // A zone that keeps daylight saving time today: the north's in its summer, else the south's.
+            string zone = TimeZoneInfo.FindSystemTimeZoneById("Europe/Berlin").IsDaylightSavingTime(DateTime.UtcNow) ? "Europe/Berlin" : "Australia/Sydney";
+            TimeSpan offset = TimeZoneInfo.FindSystemTimeZoneById(zone).GetUtcOffset(DateTime.UtcNow);
+            using (var profile = new Profile())
+            {
+                string dir = profile.PathOf("Application Data", "Date Time Stamp Add In");
+                Directory.CreateDirectory(dir);
+                File.WriteAllText(Path.Combine(dir, "Date Stamp Config.xml"), "<DateStampConfig><Config TemplateText=\" &lt;TZ&gt;\" DateFormat=\"dd.mm.yyyy\" "
+                    + "InsertAutomaticly=\"False\" InsertSubject=\"False\" InserBody=\"True\" DateFormatList=\"\" /></DateStampConfig>");
+                string bin = AppDomain.CurrentDomain.BaseDirectory;
+                var start = new ProcessStartInfo("mono", "\"" + Path.Combine(bin, "OutlookHost.exe") + "\" \"" + Path.Combine(bin, "DateTimeStampAddIn.dll") + "\"")
+                { UseShellExecute = false, RedirectStandardInput = true, RedirectStandardOutput = true, WorkingDirectory = profile.Dir };
+                start.EnvironmentVariables["TZ"] = zone;
+                var host = Process.Start(start);
+                host.StandardInput.WriteLine("mail Inbox|Subject=s|Body=b");
+                string id = host.StandardOutput.ReadLine().Split(' ')[1];
+                host.StandardInput.WriteLine("open " + id);
+                host.StandardInput.WriteLine("click Manually Insert");
+                host.StandardInput.WriteLine("show Inbox");
+                host.StandardInput.WriteLine("quit");
+                string shown = host.StandardOutput.ReadToEnd();
+                host.WaitForExit();
+                Assert.Contains("Body=b +" + offset.Hours.ToString("00") + ":00 GMT", shown);
             }
         }
     }

@@ -38,12 +38,12 @@ namespace DateStampAddIn
                 // Saved as typed; FormatedDate uppercases it when used.
                 dsc.sDateFormat = this.cmbDateFormat.Text;
                 // Every item gets a trailing separator. Typed text is appended only if it is not
-                // already a substring, so "mm.dd.yyyy" is skipped when "mmm.dd.yyyy" is listed.
+                // already an item.
                 for (int i = 0; i < cmbDateFormat.Items.Count; i++)
                 {
                     dsc.sDateFormatList += cmbDateFormat.Items[i] + separator;
                 }
-                if (!dsc.sDateFormatList.Contains(cmbDateFormat.Text))
+                if (!(separator + dsc.sDateFormatList).Contains(separator + cmbDateFormat.Text + separator))
                     dsc.sDateFormatList += cmbDateFormat.Text;
                 dsc.bInsertAutomaticly = chkInsertAutomatically.Checked;
                 dsc.bInsertSubject = chkInserSubject.Checked;
@@ -78,9 +78,9 @@ namespace DateStampAddIn
             }
             for (int i = 0; i < values.Length; i++)
             {
-                // Saved entries that match the designer defaults as a substring are skipped, so
-                // the defaults are not duplicated.
-                if (!defValues.Contains(values[i]))
+                // Saved entries that equal a designer default are skipped, so the defaults are not
+                // duplicated.
+                if (!(separator + defValues).Contains(separator + values[i] + separator))
                     cmbDateFormat.Items.Add(values[i]);
             }
             // Setting Text shows the saved format even when it is not in the list.

@@ -43,6 +43,7 @@ namespace DateTimeStampAddIn
     private void btnDateTimeTemplateSetup_Click(System.Object sender){
       DateStampAddIn.frmDateStampTemplate dateStampForm = new DateStampAddIn.frmDateStampTemplate();
       dateStampForm.ShowDialog();
+      dateStampForm.Dispose();
 
     }
 
@@ -63,7 +64,7 @@ namespace DateTimeStampAddIn
         // reports it to the user.
         Outlook.MailItem m = (Outlook.MailItem)((Outlook._Inspector)OutlookApp.ActiveInspector()).CurrentItem;
         if (dateTimeStampConfig.bInsertBody)
-          m.Body += dateTimeStampConfig.sTemplateText;
+          AppendToBody(m, dateTimeStampConfig.sTemplateText);
 
         if (dateTimeStampConfig.bInsertSubject)
           m.Subject = m.Subject + " " + dateTimeStampConfig.sTemplateText;
@@ -87,13 +88,13 @@ namespace DateTimeStampAddIn
           XMLWorker.DateStampConfig dateTimeStampConfig = new XMLWorker.DateStampConfig();
           dateTimeStampConfig = oConfigFile.LoadXMLConfig();
           dateTimeStampConfig.sTemplateText = oFormat.GetTemplateTextWithoutTags(dateTimeStampConfig.sTemplateText);
-          // Uses the active inspector's item rather than the item being sent, so the sent item
-          // must be the one open in that window.
-          Outlook.MailItem m = (Outlook.MailItem)((Outlook._Inspector)OutlookApp.ActiveInspector()).CurrentItem;
+          // The item being sent, which need not be the one open in the active window (a reply
+          // sent from the reading pane, say).
+          Outlook.MailItem m = (Outlook.MailItem)e.Item;
           if (dateTimeStampConfig.bInsertAutomaticly)
           {
             if (dateTimeStampConfig.bInsertBody)
-              m.Body += dateTimeStampConfig.sTemplateText;
+              AppendToBody(m, dateTimeStampConfig.sTemplateText);
 
             if (dateTimeStampConfig.bInsertSubject)
               m.Subject = m.Subject + " " + dateTimeStampConfig.sTemplateText;
@@ -105,6 +106,21 @@ namespace DateTimeStampAddIn
         // automatic stamp.
         m_bManuallyInsert = false;
       }
+    }
+
+    /// <summary>
+    /// Appends the text to the body in the mail's own format. An HTML mail gets it, encoded, before
+    /// its closing body tag, because setting Body would replace the HTML and lose its formatting.
+    /// </summary>
+    private static void AppendToBody(Outlook.MailItem m, string sText)
+    {
+      if (m.BodyFormat == Outlook.OlBodyFormat.olFormatHTML)
+      {
+        int iEnd = m.HTMLBody.LastIndexOf("</body>", StringComparison.OrdinalIgnoreCase);
+        m.HTMLBody = m.HTMLBody.Insert(iEnd < 0 ? m.HTMLBody.Length : iEnd, System.Net.WebUtility.HtmlEncode(sText));
+      }
+      else
+        m.Body += sText;
     }
   }
 }

@@ -60,7 +60,7 @@ namespace DateTimeStampAddIn
 			// The search base is the resolved controller address when one was found, otherwise the
 			// user's domain name.
 			if(sNBioBl=="")
-				if(sTmp!="")sSearchBase=sTmp;
+				if(!string.IsNullOrEmpty(sTmp))sSearchBase=sTmp;
 				else sSearchBase = sDomain;
 			else sSearchBase=sNBioBl;
 

@@ -166,7 +166,8 @@ namespace DateTimeStampAddIn
             TimeZone zn = TimeZone.CurrentTimeZone;
             bool daylightSavings = zn.IsDaylightSavingTime(DateTime.Today);
             TimeSpan offset = zn.GetUtcOffset(DateTime.Today);
-            int hourDaylightDifference = daylightSavings ? offset.Hours - 1 : offset.Hours;
+            // The offset already includes daylight saving time.
+            int hourDaylightDifference = offset.Hours;
             bool isPositive = hourDaylightDifference > 0;
             string sDifferenceFromGTM = Math.Abs(hourDaylightDifference).ToString();
             sDifferenceFromGTM = sDifferenceFromGTM.Length < 2 ? "0" + sDifferenceFromGTM : sDifferenceFromGTM;

@@ -108,20 +108,12 @@ namespace DateTimeStampAddIn
                 // built either way.
                 if(MessageBox.Show("Date Stamp Add-in have not been set up yet. Would you like to configure it now?", "Date Time Stamp", MessageBoxButtons.YesNo, MessageBoxIcon.Asterisk) == DialogResult.No && m_master != null)
                     m_master.Close();
-                // The default format comes from the culture's short date. For example, "05.03."
-                // with the year becomes "dd.mm.yyyy".
-                DateTime now = DateTime.Now;
-                string sDateFormat;
-                string sDay, sMonth, sYear;
-                sDateFormat = now.ToShortDateString();
-                sDay = now.Day.ToString();
-                sDay = sDay.Length == 1 ? "0" + sDay : sDay;
-                sMonth = now.Month.ToString();
-                sMonth = sMonth.Length == 1 ? "0" + sMonth : sMonth;
-                sYear = now.Year.ToString();
-                sDateFormat = sDateFormat.Replace(sDay, "dd");
-                sDateFormat = sDateFormat.Replace(sMonth, "mm");
-                sDateFormat = sDateFormat.Replace(sYear, "yyyy");
+                // The default format comes from the culture's short date pattern, each day, month
+                // and year field becoming dd, mm and yyyy. For example, "dd.MM.yy" becomes
+                // "dd.mm.yyyy" and "M/d/yyyy" becomes "mm/dd/yyyy".
+                string sDateFormat = System.Text.RegularExpressions.Regex.Replace(
+                    System.Globalization.CultureInfo.CurrentCulture.DateTimeFormat.ShortDatePattern, "d+|M+|y+",
+                    m => m.Value[0] == 'd' ? "dd" : m.Value[0] == 'M' ? "mm" : "yyyy");
                 dsc.sTemplateText = "";
                 dsc.sDateFormat = sDateFormat;
                 dsc.bInsertAutomaticly = false;
