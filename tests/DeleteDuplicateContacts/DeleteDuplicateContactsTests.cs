@@ -108,13 +108,15 @@ namespace Tests.DeleteDuplicateContacts
                 host.Run("contact Contacts|FirstName=Ann|LastName=Lee|Email1Address=ann@x.org");
                 host.Run("contact Contacts|FirstName=Ann|LastName=Lee|Email1Address=ann@x.org|CompanyName=Acme");
                 host.Run("contact Contacts|FirstName=Bob|LastName=Lee|Email1Address=ann@x.org");
+                // An item that is no contact (a distribution list in Outlook) before the duplicates.
+                host.Run("mail Contacts\\Friends|Subject=Team");
                 host.Run("contact Contacts\\Friends|FirstName=Ann|LastName=Lee|Email1Address=ann@x.org");
                 host.Run("contact Contacts\\Friends|FirstName=Bob|LastName=Lee|Email1Address=ann@x.org");
                 Form f = Open(host);
                 Choose(f, "btnChooseMultiFldrs", "Contacts", "Contacts\\Friends");
                 Remove(f, "3 duplicates removed.");
                 Assert.Equal(2, Count(host, "Contacts"));
-                Assert.Equal(0, Count(host, "Contacts\\Friends"));
+                Assert.Equal(1, Count(host, "Contacts\\Friends"));
                 Assert.Equal(0, Count(host, "Deleted Items"));
 
                 host.Run("contact Contacts|FirstName=Ann|LastName=Lee|Email1Address=ann@x.org|Body=again");

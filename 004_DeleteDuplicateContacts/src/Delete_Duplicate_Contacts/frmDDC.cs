@@ -35,9 +35,6 @@ namespace Delete_Duplicate_Contacts
         {
             InitializeComponent();
             SetCheckboxesStates();
-            // DeleteDuplicates runs on thDelete and reads the form's controls directly (its writes
-            // go through Invoke). This setting lets those calls run without throwing.
-            System.Windows.Forms.Control.CheckForIllegalCrossThreadCalls = false;
             HostApp = app;
             m_fldrContacts = HostApp.Session.GetDefaultFolder(Outlook.OlDefaultFolders.olFolderContacts);
         }
@@ -336,10 +333,11 @@ namespace Delete_Duplicate_Contacts
         private void DeleteContact(Contact contactToDelete)
         {
             // Find the Contact on disk and delete it
+            // Items that are not contacts, such as distribution lists, are passed over.
             for (int i = 1; i <= GetMAPIFolderByPath(contactToDelete.sContactPath).Items.Count; i++)
             {
-                Outlook.ContactItem oContactItem = (Outlook.ContactItem)GetMAPIFolderByPath(contactToDelete.sContactPath).Items[i];
-                if (oContactItem.EntryID == contactToDelete.olContactItem.EntryID)
+                Outlook.ContactItem oContactItem = GetMAPIFolderByPath(contactToDelete.sContactPath).Items[i] as Outlook.ContactItem;
+                if (oContactItem != null && oContactItem.EntryID == contactToDelete.olContactItem.EntryID)
                 {
                     GetMAPIFolderByPath(contactToDelete.sContactPath).Items.Remove(i);
                     // Setting i to Count ends the loop after the single removal.
@@ -357,8 +355,8 @@ namespace Delete_Duplicate_Contacts
             // Find the Contact on disk and move it
             for (int i = 1; i <= GetMAPIFolderByPath(contactToMove.sContactPath).Items.Count; i++)
             {
-                Outlook.ContactItem oContactItem = (Outlook.ContactItem)GetMAPIFolderByPath(contactToMove.sContactPath).Items[i];
-                if (oContactItem.EntryID == contactToMove.olContactItem.EntryID)
+                Outlook.ContactItem oContactItem = GetMAPIFolderByPath(contactToMove.sContactPath).Items[i] as Outlook.ContactItem;
+                if (oContactItem != null && oContactItem.EntryID == contactToMove.olContactItem.EntryID)
                 {
                     Outlook.ContactItem oCIMoved = (Outlook.ContactItem)GetMAPIFolderByPath(contactToMove.sContactPath).Items[i];
                     // A copy is saved and moved to the destination before the original is removed
@@ -387,7 +385,10 @@ namespace Delete_Duplicate_Contacts
             Contact contact;
             Double dTemp = 0;
             Boolean bAllEqual = false;
-            String[] arrSearchFields = ListSearchFields();
+            // The form's controls are read on the window's thread, once for the run.
+            String[] arrSearchFields = (String[])Invoke(new Func<String[]>(ListSearchFields));
+            Boolean bDelete = (Boolean)Invoke(new Func<Boolean>(() => rdDelete.Checked));
+            String sMoveTo = (String)Invoke(new Func<String>(() => txtMoveTo.Text));
             // btnRemove_Click starts this thread only when at least one field box is checked.
             if (arrSearchFields.Length == 0)
                 return;
@@ -455,10 +456,10 @@ namespace Delete_Duplicate_Contacts
                     {
                         try
                         {
-                            if (rdDelete.Checked)
+                            if (bDelete)
                                 DeleteContact(m_lstAllContacts[i]);
                             else
-                                MoveContact(m_lstAllContacts[i], GetMAPIFolderByPath(txtMoveTo.Text));
+                                MoveContact(m_lstAllContacts[i], GetMAPIFolderByPath(sMoveTo));
                             // The list is shrunk only after a successful delete or move. If either
                             // throws, the catch skips this block and the contact stays in the
                             // list.
