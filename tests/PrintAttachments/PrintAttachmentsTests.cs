@@ -50,6 +50,9 @@ namespace Tests.PrintAttachments
             using (var profile = new Profile())
             {
                 var host = Selected(profile, out string id);
+                // A contact in Deleted Items, and selected ahead of the mail.
+                string contact = host.Run("contact Deleted Items|FirstName=Old").Split(' ')[1].Trim();
+                host.Run("select " + contact + " " + id);
                 var printed = new Printed();
                 Run(host, "click Print eMails Only");
                 string page = Assert.Single(printed.Wait(1, 10));
@@ -60,7 +63,7 @@ namespace Tests.PrintAttachments
                 Assert.Equal(new[] { "b.png", "c.png" }, names.Skip(2).OrderBy(n => n));
                 Assert.Equal(1, host.Run("show Inbox").Count(c => c == '\n'));
                 Assert.Contains(id, host.Run("show Inbox"));
-                Assert.Equal("", host.Run("show Deleted Items"));
+                Assert.Equal(contact + " | FirstName=Old\n", host.Run("show Deleted Items"));
             }
         }
 
@@ -144,6 +147,10 @@ namespace Tests.PrintAttachments
                         // Accepting moves it.
                         Expect("Print Attachments Warning", DialogResult.Yes,
                             () => Shortcut(f, "Print attachments only", "Ctrl", "A"));
+                        // Both boxes blank clears a shortcut.
+                        Shortcut(f, "Print e-mails with attachments", "Shift", "B");
+                        Shortcut(f, "Print e-mails with attachments", "", "");
+                        Assert.Equal("", module.m_sAllShortCut);
                         // Only one of the two boxes: both are reset and nothing changes.
                         Shortcut(f, "Printing settings", "Shift", "");
                         Assert.Equal("", Get<ComboBox>(f, "cmbShortcutKey1").Text);

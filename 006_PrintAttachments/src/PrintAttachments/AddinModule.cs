@@ -253,7 +253,7 @@ namespace PrintAttachments
             myProcess.EnableRaisingEvents = false;
 
             myProcess.StartInfo.FileName = file;
-            switch (System.IO.Path.GetExtension(myProcess.StartInfo.FileName).Substring(1))
+            switch (System.IO.Path.GetExtension(myProcess.StartInfo.FileName).TrimStart('.'))
             {
                 case "jpg":
                 case "jpeg":
@@ -318,7 +318,10 @@ namespace PrintAttachments
 
                 for (int i = 1; i <= ((Outlook._Explorer)this.OutlookApp.ActiveExplorer()).Selection.Count; i++)
                 {
-                    Outlook.MailItem email = (Outlook.MailItem)((Outlook._Explorer)this.OutlookApp.ActiveExplorer()).Selection.Item(i);
+                    // Items that are not mails, such as meeting requests or reports, are passed over.
+                    Outlook.MailItem email = ((Outlook._Explorer)this.OutlookApp.ActiveExplorer()).Selection.Item(i) as Outlook.MailItem;
+                    if (email == null)
+                        continue;
 
                     if (bMails)
                     {
@@ -367,8 +370,8 @@ namespace PrintAttachments
 
                             for (int x = 0; x < this.OutlookApp.Session.GetDefaultFolder(Outlook.OlDefaultFolders.olFolderDeletedItems).Items.Count; x++)
                             {
-                                Outlook.MailItem curItem = (Outlook.MailItem)(Outlook.MailItem)this.OutlookApp.Session.GetDefaultFolder(Outlook.OlDefaultFolders.olFolderDeletedItems).Items.Item(x + 1);
-                                if (curItem.Subject == "---Delåte---")
+                                Outlook.MailItem curItem = this.OutlookApp.Session.GetDefaultFolder(Outlook.OlDefaultFolders.olFolderDeletedItems).Items.Item(x + 1) as Outlook.MailItem;
+                                if (curItem != null && curItem.Subject == "---Delåte---")
                                 {
                                     curItem.Delete();
                                     break;
@@ -429,15 +432,16 @@ namespace PrintAttachments
                         if (System.IO.Directory.Exists(sDir)) DeleteDir(sDir);
 
                     }
+                }
 
-                    if (m_sSystemDefaultPrinter != "")
+                // Restored once every selected mail has printed on the chosen printer.
+                if (m_sSystemDefaultPrinter != "")
+                {
+                    try
                     {
-                        try
-                        {
-                            SetAsDefaultPrinter(m_sSystemDefaultPrinter);
-                        }
-                        catch { }
+                        SetAsDefaultPrinter(m_sSystemDefaultPrinter);
                     }
+                    catch { }
                 }
             }
             catch { }
@@ -473,18 +477,20 @@ namespace PrintAttachments
             string[] filesInDir = System.IO.Directory.GetFiles(dir);
             string[] dirsInDir = System.IO.Directory.GetDirectories(dir);
 
+            // A file that a printing program still holds open is left behind.
             for (int x = 0; x < filesInDir.Length; x++)
-                System.IO.File.Delete(filesInDir[x]);
+                try { System.IO.File.Delete(filesInDir[x]); } catch { }
 
             for (int x = 0; x < dirsInDir.Length; x++)
             {
                 filesInDir = System.IO.Directory.GetFiles(dirsInDir[x]);
                 for (int i = 0; i < filesInDir.Length; i++)
-                    System.IO.File.Delete(filesInDir[i]);
+                    try { System.IO.File.Delete(filesInDir[i]); } catch { }
 
                 try
                 {
-                    System.IO.Directory.Delete(dirsInDir[x]);
+                    // Recursive, so folders nested deeper in a zip go as well.
+                    System.IO.Directory.Delete(dirsInDir[x], true);
                 }
                 catch { }
             }

@@ -85,11 +85,11 @@ namespace Print_Attachments
 
         private void btnApply_Click(object sender, EventArgs e)
         {
-            // This continues only when both boxes are filled or both are empty. If exactly one is
-            // filled, both are reset to the blank first item.
+            // This continues only when both boxes are filled or both are empty; both empty clears
+            // the action's shortcut. If exactly one is filled, both are reset to the blank first item.
             if (!(string.IsNullOrEmpty(this.cmbShortcutKey1.Text) ^ (string.IsNullOrEmpty(this.cmbShortcutKey2.Text))))
             {
-                string shortcut = this.cmbShortcutKey1.Text + '+' + this.cmbShortcutKey2.Text;
+                string shortcut = string.IsNullOrEmpty(this.cmbShortcutKey1.Text) ? "" : this.cmbShortcutKey1.Text + '+' + this.cmbShortcutKey2.Text;
                 List<string> allShortcuts = new List<string>(new string[]
                 { this.master.m_sEMailsShortCut, this.master.m_sAttsShortCut, this.master.m_sAllShortCut, this.master.m_sSettingsShortCut });
 
