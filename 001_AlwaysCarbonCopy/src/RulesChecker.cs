@@ -68,19 +68,19 @@ namespace AlwaysCarbonCopy
             bool rule1 = false, rule2 = false, rule3 = false;
             string[] strTable;
 
-            strTable = config.sIfTo.Split(separator);
+            // Empty entries, as in "a;;b" or a trailing ';', are dropped, so they match nothing.
+            strTable = config.sIfTo.Split(separator, StringSplitOptions.RemoveEmptyEntries);
             if (config.bIfTo && !string.IsNullOrEmpty(config.sIfTo))
                 for (int i = 0; i < strTable.Length; i++)
                 {
                     // Stored texts are lowercased on save, so only the mail field needs lowering.
-                    // An empty entry, as in "a;;b", matches any text here.
                     if (mailItem.To.ToLower().Contains(strTable[i]))
                         rule1 = true;
                 }
             else
                 rule1 = true;
 
-            strTable = config.sIfSubject.Split(separator);
+            strTable = config.sIfSubject.Split(separator, StringSplitOptions.RemoveEmptyEntries);
             if (config.bIfSubject && !string.IsNullOrEmpty(config.sIfSubject))
                 for (int i = 0; i < strTable.Length; i++)
                 {
@@ -90,7 +90,7 @@ namespace AlwaysCarbonCopy
             else
                 rule2 = true;
 
-            // Empty entries are removed for attachments only, so "doc;" checks just "doc".
+            // "doc;" checks just "doc".
             strTable = config.sIfAttachment.Split(separator, StringSplitOptions.RemoveEmptyEntries);
 
             string strAttachments = ""; ;

@@ -94,9 +94,8 @@ namespace AlwaysCarbonCopy
                     root.Attributes.SetNamedItem(nAtt);
 
                     nAtt = doc.CreateNode(XmlNodeType.Attribute, "SendTo", null);
-                    // Throws if SendTo was never set; the empty catch then drops the save with no
-                    // message.
-                    nAtt.Value = m_sSendTo.ToLower();
+                    // A SendTo that was never set is saved empty.
+                    nAtt.Value = (m_sSendTo ?? "").ToLower();
                     root.Attributes.SetNamedItem(nAtt);
 
                     doc.Save(m_sFileName);
@@ -104,6 +103,7 @@ namespace AlwaysCarbonCopy
             }
             catch
             {
+                MessageBox.Show("Can't save config file", "Always Carbon Copy", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
         }
 
@@ -226,12 +226,13 @@ namespace AlwaysCarbonCopy
                     XmlNodeList userList = root.SelectNodes("descendant::User[@To=" + XPathLiteral(sUserTo) + "]/Rules/CC");
 
                     // When the user has no CC element, userList[0] is null, AddModifyRule throws,
-                    // and the catch here drops the save with no message.
+                    // and the catch here tells the user that nothing was saved.
                     this.AddModifyRule(doc, userList[0], sRuleName, "", config);
                 }
             }
             catch
             {
+                MessageBox.Show("Can't save config file", "Always Carbon Copy", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
         }
 

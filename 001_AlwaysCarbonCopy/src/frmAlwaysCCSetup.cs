@@ -138,8 +138,9 @@ namespace AlwaysCarbonCopy
             // node beside "Default Contacts".
             for (int i = 1; i < (fContact.Folders.Count + 1); i++)
             {
-                // Unlike the default nodes, this folder node gets no Tag.
+                // Tagged as a folder node, so selecting it hides both panels.
                 TreeNode TempNodeContact = new TreeNode(fContact.Folders.Item(i).Name);
+                TempNodeContact.Tag = "contactfolder";
                 trwMain.Nodes[0].Nodes.Add(TempNodeContact);
 
                 FillTreeView(TempNodeContact, fContact.Folders.Item(i));
@@ -256,12 +257,13 @@ namespace AlwaysCarbonCopy
             }
         }
 
-        private void trwMain_Click(object sender, EventArgs e)
+        private void trwMain_BeforeSelect(object sender, EventArgs e)
         {
             try
             {
                 // Pending edits in either panel are saved through its Apply handler, called with
-                // null sender and arguments.
+                // null sender and arguments, before the selection moves and the panels are
+                // refilled for the next node.
                 if (pnlCCBCCRules.m_modify)
                     pnlCCBCCRules.btnApplly_Click(null, null);
 
@@ -330,7 +332,7 @@ namespace AlwaysCarbonCopy
             this.trwMain.Size = new System.Drawing.Size(189, 479);
             this.trwMain.TabIndex = 0;
             this.trwMain.AfterSelect += new System.Windows.Forms.TreeViewEventHandler(this.trwMain_AfterSelect);
-            this.trwMain.Click += new System.EventHandler(this.trwMain_Click);
+            this.trwMain.BeforeSelect += new System.Windows.Forms.TreeViewCancelEventHandler(this.trwMain_BeforeSelect);
             // 
             // pnlCommonSettings
             // 

@@ -134,7 +134,10 @@ namespace AlwaysCarbonCopy
                     xml.SaveCCRule(m_user, cmbCCRule.Text, values);
                 }
             }
-            catch { }
+            catch
+            {
+                MessageBox.Show("Can't save config file", "Always Carbon Copy", MessageBoxButtons.OK, MessageBoxIcon.Error);
+            }
             GetRulesNamesByUserTo(m_user);
         }
 
@@ -214,7 +217,10 @@ namespace AlwaysCarbonCopy
                     xml.SaveBCCRule(m_user, cmbBCCRule.Text, values);
                 }
             }
-            catch { }
+            catch
+            {
+                MessageBox.Show("Can't save config file", "Always Carbon Copy", MessageBoxButtons.OK, MessageBoxIcon.Error);
+            }
             GetRulesNamesByUserTo(m_user);
         }
         
@@ -290,7 +296,7 @@ namespace AlwaysCarbonCopy
         
         /// <summary>
         /// Saves CC first, then BCC, and each one only if its combo has a name. The flag is cleared
-        /// even when a save threw.
+        /// even when a save failed and said so.
         /// </summary>
         public void btnApplly_Click(object sender, EventArgs e)
         {

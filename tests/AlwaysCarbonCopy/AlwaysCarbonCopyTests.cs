@@ -240,11 +240,11 @@ namespace Tests.AlwaysCarbonCopy
                     Select(f, "default");
                     Fill(Rules(f), "CC", "always", true, true);
                     Fill(Rules(f), "BCC", "reports", true, false, subject: "report;invoice");
-                    Click(Rules(f), "btnApply");
+                    // Moving to another node saves the pending edits of the one left.
                     Get<TreeView>(f, "trwMain").SelectedNode = null;
                     Select(f, "ann@x.org");
                     Fill(Rules(f), "CC", "never", false, true);
-                    Fill(Rules(f), "BCC", "team pdfs", true, false, to: "team", attachment: "pdf;xls");
+                    Fill(Rules(f), "BCC", "team pdfs", true, false, to: "team;", attachment: "pdf;xls");
                     Click(Rules(f), "btnOK");
                 });
                 string pdf = profile.PathOf("plan.pdf");
@@ -253,6 +253,7 @@ namespace Tests.AlwaysCarbonCopy
                 var toBob = Send(host, "To=bob@y.org|Subject=Monthly Report");
                 Assert.Equal("boss@corp.org", toBob.CC);
                 Assert.Equal("boss@corp.org", toBob.BCC);
+                Assert.Equal("", Send(host, "To=bob@y.org|Subject=hello").BCC);
 
                 var toAnn = Send(host, "To=Ann@X.org|Subject=Monthly report", pdf);
                 Assert.Equal("", toAnn.CC);
@@ -261,6 +262,32 @@ namespace Tests.AlwaysCarbonCopy
                 var toAnnAndTeam = Send(host, "To=ann@x.org; team@x.org|CC=a@b.c|Subject=hi", pdf);
                 Assert.Equal("a@b.c; boss@corp.org", toAnnAndTeam.CC);
                 Assert.Equal("boss@corp.org", toAnnAndTeam.BCC);
+            }
+        }
+
+        [Fact]
+        public void Saving_IntoASettingsFileThatCannotBeRead_SaysSo()
+        {
+            using (var profile = new Profile())
+            {
+                var host = new Host(new AddinModule());
+                string file = profile.PathOf("Application Data", "Always Carbon Copy", "Always Carbon Copy.xml");
+                Directory.CreateDirectory(Path.GetDirectoryName(file));
+                File.WriteAllText(file, "<AlwaysCarbonCopy SendTo=\"\"");
+                InSetup(host, f =>
+                {
+                    Select(f, "commonsetings");
+                    Control c = Panel(f, "pnlCommonSettings");
+                    Get<TextBox>(c, "txtSendTo").Text = "boss@corp.org";
+                    Expect("Always Carbon Copy", DialogResult.OK, () => Click(c, "btnApply"), "Can't save");
+                    Select(f, "default");
+                    Control p = Rules(f);
+                    Fill(p, "CC", "first", true, true);
+                    Expect("Always Carbon Copy", DialogResult.OK, () => Click(p, "btnCCSaveRule"), "Can't save");
+                    Fill(p, "BCC", "second", true, true);
+                    Expect("Always Carbon Copy", DialogResult.OK, () => Click(p, "btnBCCSaveRule"), "Can't save");
+                    Click(p, "btnCancel");
+                });
             }
         }
 
