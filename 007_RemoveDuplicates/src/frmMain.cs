@@ -51,7 +51,6 @@ namespace RemoveDuplicates
         {
             InitializeComponent();
             SetCheckboxesStates();
-            Control.CheckForIllegalCrossThreadCalls = false;
             HostApp = app;
 
             //Populate root folders:
@@ -122,7 +121,7 @@ namespace RemoveDuplicates
                 case "From": return olMI.SenderName;
                 case "To": return olMI.To;
                 case "Sent":
-                    DateTime dt = olMI.CreationTime;
+                    DateTime dt = olMI.SentOn;
                     return dt.ToString();
                 case "Attachments":
                     string names = olMI.Attachments.Count.ToString();
@@ -246,7 +245,10 @@ namespace RemoveDuplicates
 
             List<AddinModule.mailFolders> lstMailFolders = (List<AddinModule.mailFolders>)myArray[0];
             Mail mailTmp = new Mail();
-            string[] mySearchFields = ListSearchFields();
+            // The form's controls are read on the window's thread, once for the run.
+            string[] mySearchFields = (string[])Invoke(new Func<string[]>(ListSearchFields));
+            bool bDelete = (bool)Invoke(new Func<bool>(() => rdDelete.Checked));
+            string sMoveTo = (string)Invoke(new Func<string>(() => txtMoveTo.Text));
             double tmpRemovedCount = 0;
             bool bIsMailDiff = false;
 
@@ -308,10 +310,10 @@ namespace RemoveDuplicates
                     {
                         try
                         {
-                            if (rdDelete.Checked)
+                            if (bDelete)
                                 DeleteMail(m_lstAllMails[j]);
                             else
-                                MoveMail(m_lstAllMails[j], GetMAPIFolderByPath(txtMoveTo.Text));
+                                MoveMail(m_lstAllMails[j], GetMAPIFolderByPath(sMoveTo));
 
                             m_lstAllMails.RemoveAt(j);
                             j--;
@@ -461,7 +463,7 @@ namespace RemoveDuplicates
 
                 m_removedItemsCount = 0;
                 thDelete = new Thread(DeleteDuplicates);
-                thDelete.Start(new Object[] { AddinModule.m_lstMailFolders }); //Copy from heap
+                thDelete.Start(new Object[] { new List<AddinModule.mailFolders>(AddinModule.m_lstMailFolders) }); //Copy from heap, so choosing folders meanwhile leaves the run's list alone
             }
             else if (btnRemove.Text == "Stop")
             {

@@ -235,6 +235,7 @@ namespace Microsoft.Office.Interop.Outlook
         public string SenderName { get; set; } = "";
         public bool UnRead { get; set; } = true;
         public Attachments Attachments { get; private set; } = new Attachments();
+        public DateTime SentOn { get; set; }
         public OlBodyFormat BodyFormat { get; private set; } = OlBodyFormat.olFormatPlain;
         private string m_html;
 

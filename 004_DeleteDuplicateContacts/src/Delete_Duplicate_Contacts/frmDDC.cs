@@ -120,7 +120,8 @@ namespace Delete_Duplicate_Contacts
                 // The count is static, so it is reset for each run.
                 m_removedItemsCount = 0;
                 thDelete = new System.Threading.Thread(DeleteDuplicates);
-                thDelete.Start(new object[] { AddinModule.m_lstContactFolders });
+                // A copy, so choosing folders while the run goes on leaves the run's list alone.
+                thDelete.Start(new object[] { new List<AddinModule.contactFolders>(AddinModule.m_lstContactFolders) });
             }
             else if (btnRemove.Text == "Stop")
             {

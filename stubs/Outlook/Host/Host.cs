@@ -150,7 +150,7 @@ namespace OutlookHost
                 foreach (PropertyInfo p in item.GetType().GetProperties().OrderBy(p => p.MetadataToken))
                 {
                     object v = p.GetValue(item, null);
-                    if (p.Name == "EntryID" || p.Name == "CreationTime" || v == null || v as string == "") continue;
+                    if (p.Name == "EntryID" || p.Name == "CreationTime" || p.Name == "SentOn" || v == null || v as string == "") continue;
                     if (v is Outlook.Attachments a)
                         v = a.Count == 0 ? null : string.Join(",", a.List.Select(x => x.FileName));
                     if (v != null) sb.Append(" | ").Append(p.Name).Append('=').Append(v.ToString().Replace("\r", "").Replace("\n", "\\n"));
