@@ -163,7 +163,7 @@ namespace Tests.OTSvr
         }
 
         [Fact]
-        public void ClientsConnectingAndLeavingTogether_AreAllLoggedAndCounted()
+        public void ClientsConnectingAndLeavingDuringBroadcasts_AreAllLoggedAndCounted()
         {
             const int rounds = 25, clients = 8;
             using (new Server())
