@@ -141,7 +141,7 @@ namespace Tests.AutomaticOutlookPrint
                 Assert.Equal(3, pages.Count);
                 Assert.Single(pages, t => t.Contains("Subject: INVOICE") && t.Contains("Please pay") && t.Contains("by Friday"));
                 // The tall image is fitted inside the page and centred across it.
-                Rectangle ink = Ink(pdfs.First(p => !Printed.Text(p).Contains("Subject")), out Size page);
+                Rectangle ink = Ink(pdfs[pages.FindIndex(t => !t.Contains("Subject"))], out Size page);
                 Assert.True(ink.Top > 0 && ink.Bottom < page.Height && ink.Left > 0 && ink.Right < page.Width, ink + " on " + page);
                 Assert.InRange(ink.Left + ink.Width / 2, page.Width / 2 - 3, page.Width / 2 + 3);
                 Assert.Equal(new[] { ConfigFile(profile) }, Directory.GetFiles(Path.GetDirectoryName(ConfigFile(profile))));

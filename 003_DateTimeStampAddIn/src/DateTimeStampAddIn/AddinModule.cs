@@ -116,8 +116,9 @@ namespace DateTimeStampAddIn
     {
       if (m.BodyFormat == Outlook.OlBodyFormat.olFormatHTML)
       {
-        int iEnd = m.HTMLBody.LastIndexOf("</body>", StringComparison.OrdinalIgnoreCase);
-        m.HTMLBody = m.HTMLBody.Insert(iEnd < 0 ? m.HTMLBody.Length : iEnd, System.Net.WebUtility.HtmlEncode(sText));
+        string sHtml = m.HTMLBody;
+        int iEnd = sHtml.LastIndexOf("</body>", StringComparison.OrdinalIgnoreCase);
+        m.HTMLBody = sHtml.Insert(iEnd < 0 ? sHtml.Length : iEnd, System.Net.WebUtility.HtmlEncode(sText));
       }
       else
         m.Body += sText;

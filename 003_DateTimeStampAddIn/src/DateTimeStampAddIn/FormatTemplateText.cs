@@ -164,7 +164,6 @@ namespace DateTimeStampAddIn
         private string GetGMT()
         {
             TimeZone zn = TimeZone.CurrentTimeZone;
-            bool daylightSavings = zn.IsDaylightSavingTime(DateTime.Today);
             TimeSpan offset = zn.GetUtcOffset(DateTime.Today);
             // The offset already includes daylight saving time.
             int hourDaylightDifference = offset.Hours;
